@@ -1,0 +1,7 @@
+namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
+{
+    public interface ICommandFactory
+    {
+        string CreateCommand();
+    }
+}

@@ -1,0 +1,31 @@
+namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
+{
+    internal enum MELMEDEXMaterialCommandType
+    {
+        UNDEFINED,
+        ComposedMP,
+        PairedMP,
+        TB,
+        TBDATA,
+        TBTEMP,
+        TBPT,
+        TBTEMP_TBDATA,
+        TBTEMP_TBPT,
+        TBFIELD_TBDATA,
+        TBPT_MP,
+        Gasket,
+        ANISO_ELAS,
+        CHABOCHE,
+        CZM_DEBONDING,
+        GURSON,
+        GEOMECHANICAL,
+        RESPONSE_FUNCTION,
+        EXPERIMENTAL_DATA,
+        MULTI_PROPERTYDATA,
+        TNF,
+        TB_NODATA,
+        TB_USER_STATE,
+        DAMAGE_EVOLUTION,
+        AFDM
+    }
+}
