@@ -791,7 +791,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX
 
                 bool[] tempCotarray = carryOverTimeSteps;
                 carryOverTimeSteps = new bool[numberOfSteps];
-                Array.Copy(tempCotarray, carryOverTimeSteps, Math.Min(tempCotarray.Length, carryOverTimeSteps.Length));
+                Array.Copy(tempCotarray, carryOverTimeSteps, System.Math.Min(tempCotarray.Length, carryOverTimeSteps.Length));
                 
                 // Force refresh of property sheet
                 this.OnSettingValueChanged(true);
@@ -858,7 +858,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX
         {
             double[] tempTimeArray = timeArray;
             timeArray = new double[numberOfSteps];
-            Array.Copy(tempTimeArray, timeArray, Math.Min(tempTimeArray.Length, timeArray.Length));
+            Array.Copy(tempTimeArray, timeArray, System.Math.Min(tempTimeArray.Length, timeArray.Length));
 
             if (autoinc)
             {
@@ -867,6 +867,16 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX
                     timeArray[item] = timeArray[item - 1] + 1.0;
                 }
             }
+        }
+
+        // An end time (1-based step) must lie above the previous step's end time and below the next step's.
+        private bool IsValidEndTime(int step, double endTime)
+        {
+            if (step > 1 && endTime <= stepEndTimes[step - 2])
+            {
+                return false;
+            }
+            return step >= stepEndTimes.Length || endTime < stepEndTimes[step];
         }
         # endregion
         

@@ -69,7 +69,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
             }
 
             // find field variables
-            List<IMaterialVariable> fieldVariables = MELMEDEXMatPropCmdsUtils.FindFieldVariables(materialPropertyData);
+            Dictionary<IDataVariable, string> fieldVariables = MELMEDEXMatPropCmdsUtils.FindFieldVariables(materialPropertyData);
             if ((fieldVariables.Count == 0) || MELMEDEXMatPropCmdsUtils.IsMaterialPropertyDataTemperatureDependentOnly(materialPropertyData))
             {
                 CreateMPTEMP(materialPropertyData, vSize, command, this.inputSettings.UnitSystem);
