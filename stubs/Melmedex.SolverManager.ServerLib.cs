@@ -33,18 +33,21 @@ namespace Melmedex.SolverManager.ServerLib
     [Flags]
     public enum SolverDataType { None = 0, ASCIIMedium = 0x1, ASCIISmall = 0x2, BinarySimple = 0x4 }
 
-    /// <summary>Editor styles of a grid row. The line-edit and list families are control bases (0x100000, 0x200000).</summary>
+    /// <summary>
+    /// Editor styles of a grid row, used as flags. The line-edit and list controls are bases (0x100000, 0x200000) that
+    /// the older names are built on: EDITCONTROL_NORMAL, STYLE_NORMAL | STYLE_READONLY, LISTSTANDARD_MANDATORY.
+    /// </summary>
     [Flags]
     public enum PropertyItemStyles : uint
     {
         None = 0, Normal = 0, Default = 0, NOSTYLE = 0, STYLE_NORMAL = 0,
-        Integer = 0x1, IntegerItemStyle = 0x1, DoubleItemStyle = 0x2, Number = 0x2, StringItemStyle = 0x4, String = 0x4,
-        Quantity = 0x8, Units = 0x10, Expression = 0x20, TableOrString = 0x40, ReadOnly = 0x80, Disabled = 0x100,
-        ValueRequired = 0x200, SortStandardProperties = 0x400, SortDropDownProperties = 0x800, Caption = 0x1000,
-        DirectorySelector = 0x2000, IndexedList = 0x4000,
+        Integer = 0x1, IntegerItemStyle = 0x2, DoubleItemStyle = 0x4, Number = 0x8, StringItemStyle = 0x10, String = 0x20,
+        Quantity = 0x40, ReadOnly = 0x80, Units = 0x100, Expression = 0x200, TableOrString = 0x400, Disabled = 0x800,
+        ValueRequired = 0x1000, SortStandardProperties = 0x2000, SortDropDownProperties = 0x4000, Caption = 0x8000,
+        DirectorySelector = 0x10000, IndexedList = 0x20000, List = 0x40000, Combo = 0x80000,
         LINEEDITBASE = 0x100000, EDITCONTROL_NORMAL = 0x100000, STYLE_READONLY = 0x100080,
-        CUSTOMBASE = 0x200000, ComboDropDownList = 0x200000, LISTSTANDARD_MANDATORY = 0x200000, List = 0x200000, Combo = 0x200000,
-        DropDown = 0x400000, ComboBoxFreeFormItemStyle = 0x400000, ComboEdit = 0x400000,
+        CUSTOMBASE = 0x200000, LISTSTANDARD_MANDATORY = 0x200000,
+        ComboDropDownList = 0x400000, DropDown = 0x800000, ComboBoxFreeFormItemStyle = 0x1000000, ComboEdit = 0x2000000,
     }
 
     public interface ISolverSettingRange { }

@@ -43,6 +43,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX
             SolverSettings settings = ((IPhysicsAnalysisSettingsProvider)this).GetDefaultSettings(physicsType, domainType);
 
             settings.Resume(settingsNode);
+            _settings = settings;
         }
         
         public override string GetMaterialDataRepresentation(object inputObject, object inputSettings)
