@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Units;
+using Melmedex.EngineeringData.Material;
 using Melmedex.SolverManager.ServerLib;
 
 namespace Melmedex.SolverManager.Proxies.MELMEDEX.Example
@@ -15,7 +16,9 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Example
         private const string Usage =
             "usage: info\n" +
             "       settings <Physics> <AnalysisType> [<analysis-settings.xml>] [Property=Value ...]\n" +
-            "       settings <SettingsClassName> [Property=Value ...]\n";
+            "       settings <SettingsClassName> [Property=Value ...]\n" +
+            "       material <material.json> [<UnitSystem> [<MaterialId> [<AnalysisType> [<PhysicsType>]]]] [key=value ...]\n" +
+            "         keys: nonlinear, thermalstrain, polarizationx, bodytemp, femodeler, density, gasketgap\n";
 
         public static int Main(string[] args)
         {
@@ -34,6 +37,9 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Example
                         return 0;
                     case "settings":
                         Settings(proxy, args);
+                        return 0;
+                    case "material":
+                        Material(proxy, args);
                         return 0;
                     default:
                         Console.Error.Write(Usage);
@@ -165,6 +171,42 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Example
             var meta = change as Melmedex.Core.DataModel.DataObjects.MetaProperty;
             if (meta != null) return meta.Name;
             return change is bool ? "refresh" : change.ToString();
+        }
+
+        // The settings array a host hands GetMaterialDataRepresentation: id, unit system, nonlinear effects, thermal strain,
+        // polarization +X, body reference temperature, commands for FE modeler, density, analysis type, physics type, gasket gap.
+        private static void Material(MELMEDEXProxy proxy, string[] args)
+        {
+            if (args.Length < 2)
+                throw new ArgumentException("material needs a material file");
+            IMaterial material = MaterialReader.FromJson(File.ReadAllText(args[1]));
+            var positional = args.Skip(2).Where(a => !a.Contains("=")).ToList();
+            object[] settings =
+            {
+                positional.Count > 1 ? int.Parse(positional[1], CultureInfo.InvariantCulture) : 1,
+                positional.Count > 0 ? positional[0] : "DS_SOLV_MKS",
+                true, true, true, 22.0, false, true,
+                HostEnum("AnalysisType", positional.Count > 2 ? positional[2] : "ATUnknown"),
+                HostEnum("PhysicsType", positional.Count > 3 ? positional[3] : "ATUnknown"),
+                0.0,
+            };
+            string[] keys = { null, null, "nonlinear", "thermalstrain", "polarizationx", "bodytemp", "femodeler", "density", null, null, "gasketgap" };
+            foreach (string assignment in args.Skip(2).Where(a => a.Contains("=")))
+            {
+                string key = assignment.Substring(0, assignment.IndexOf('=')).ToLowerInvariant();
+                string text = assignment.Substring(assignment.IndexOf('=') + 1);
+                int index = Array.IndexOf(keys, key);
+                if (index < 0)
+                    throw new ArgumentException("unknown setting " + key);
+                settings[index] = settings[index] is bool ? (object)bool.Parse(text) : double.Parse(text, CultureInfo.InvariantCulture);
+            }
+            Console.Write(proxy.GetMaterialDataRepresentation(material, settings));
+        }
+
+        // The analysis and physics types are the plug-in's own flags enums: a value is one name or several joined with ','.
+        private static object HostEnum(string name, string value)
+        {
+            return Enum.Parse(typeof(MELMEDEXProxy).Assembly.GetType(typeof(MELMEDEXProxy).Namespace + "." + name), value);
         }
     }
 }
