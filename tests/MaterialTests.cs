@@ -1,6 +1,7 @@
 using System.Data;
 using Melmedex.EngineeringData.Material;
 using Xunit;
+using static Melmedex.SolverManager.Proxies.MELMEDEX.Tests.MaterialJson;
 
 namespace Melmedex.SolverManager.Proxies.MELMEDEX.Tests
 {
@@ -9,38 +10,9 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Tests
         private const int ATEmag = 0x20;
         private const int ATElectromagnetic = 0x8;
 
-        // One property with one table: variables as "TypeName|unit|quantity type|dependent|values".
-        internal static string Property(string typeName, string behavior, string definition, params string[] variables)
-        {
-            var vars = new System.Collections.Generic.List<string>();
-            foreach (string v in variables)
-            {
-                string[] f = v.Split('|');
-                vars.Add(string.Format("{{\"TypeName\":\"{0}\",\"Unit\":\"{1}\",\"QuantityType\":\"{2}\",\"Dependent\":{3},\"Values\":[{4}]}}",
-                    f[0], f[1], f[2], f[3] == "d" ? "true" : "false", f[4]));
-            }
-            return string.Format("{{\"TypeName\":\"{0}\",\"Behavior\":{1},\"DefinitionMethod\":{2},\"Tables\":[{{\"Variables\":[{3}]}}]}}",
-                typeName, behavior == null ? "null" : "\"" + behavior + "\"", definition == null ? "null" : "\"" + definition + "\"",
-                string.Join(",", vars));
-        }
-
-        internal static IMaterial Material(params string[] properties)
-        {
-            return MaterialReader.FromJson("{\"Name\":\"M\",\"Properties\":[" + string.Join(",", properties) + "]}");
-        }
-
-        // The settings array: id, unit system, nonlinear, thermal strain, polarization +X, body temperature, FE modeler,
-        // density, analysis type, physics type.
-        internal static string Commands(IMaterial material, int id = 1, string unitSystem = "DS_SOLV_MKS", bool nonlinear = true,
-            double bodyTemperature = 22.0, bool density = true, int analysisType = 0, int physicsType = 0)
-        {
-            object[] settings = { id, unitSystem, nonlinear, true, true, bodyTemperature, false, density, analysisType, physicsType };
-            return new MELMEDEXProxy().GetMaterialDataRepresentation(material, settings);
-        }
-
-        private static readonly string Density = Property("Density", null, null, "Density|kg m^-3|Density|d|7850");
-        private static readonly string Elasticity = Property("Elasticity", "Isotropic", null,
-            "Young's Modulus|Pa|Stress|d|2e11", "Poisson's Ratio||Poisson's Ratio|d|0.3");
+        private static readonly string Density = Simple("Density", null, null, Dep("Density", "kg m^-3", "Density", "7850"));
+        private static readonly string Elasticity = Simple("Elasticity", "Isotropic", null,
+            Dep("Young's Modulus", "Pa", "Stress", "2e11"), Dep("Poisson's Ratio", "", "Poisson's Ratio", "0.3"));
 
         [Fact]
         public void ConstantIsotropicProperties_GiveMPLinesUnderTheMaterialId()
@@ -53,8 +25,8 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Tests
         [Fact]
         public void TemperatureTable_GivesMPTEMPAndMPDATAConvertedIntoTheUnitSystem()
         {
-            IMaterial material = Material(Property("Elasticity", "Isotropic", null,
-                "Temperature|F|Temperature|i|32,212", "Young's Modulus|MPa|Stress|d|200000,190000", "Poisson's Ratio||Poisson's Ratio|d|0.3,0.31"));
+            IMaterial material = Material(Simple("Elasticity", "Isotropic", null,
+                Temperature("32,212", "F"), Dep("Young's Modulus", "MPa", "Stress", "200000,190000"), Dep("Poisson's Ratio", "", "Poisson's Ratio", "0.3,0.31")));
 
             string commands = Commands(material);
 
@@ -66,8 +38,8 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Tests
         [Fact]
         public void NonlinearEffectsOff_GiveTheValueAtTheBodyReferenceTemperature()
         {
-            IMaterial material = Material(Property("Thermal Conductivity", "Isotropic", null,
-                "Temperature|F|Temperature|i|32,212,392", "Thermal Conductivity|W m^-1 C^-1|Thermal Conductivity|d|60.5,55,50"));
+            IMaterial material = Material(Simple("Thermal Conductivity", "Isotropic", null,
+                Temperature("32,212,392", "F"), Dep("Thermal Conductivity", "W m^-1 C^-1", "Thermal Conductivity", "60.5,55,50")));
 
             Assert.Equal("MP,KXX,1,57.75,\t! W m^-1 C^-1\n", Commands(material, nonlinear: false, bodyTemperature: 50));
         }
@@ -84,8 +56,8 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Tests
         [Fact]
         public void CoerciveForceAndResidualInduction_GiveTheirPairedMPLines()
         {
-            IMaterial material = Material(Property("Coercive Force & Residual Induction", null, null,
-                "Coercive Force|A mm^-1|Coercive Force|i|800", "Residual Induction|T|Residual Induction|i|1.1"));
+            IMaterial material = Material(Simple("Coercive Force & Residual Induction", null, null,
+                Var("Coercive Force", "A mm^-1", "Coercive Force", false, "800"), Var("Residual Induction", "T", "Residual Induction", false, "1.1")));
 
             string commands = Commands(material, id: 7);
 
@@ -95,9 +67,9 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Tests
         [Fact]
         public void DemagnetizationCurve_WithNonlinearEffectsOff_DerivesCoerciveForceAndResidualInduction()
         {
-            IMaterial material = Material(Property("Demagnetization B-H Curve", null, null,
-                "Magnetic Field Intensity|A m^-1|Magnetic Field Intensity|i|-900000,-450000,0",
-                "Magnetic Flux Density|T|Magnetic Flux Density|d|0,0.6,1.2"));
+            IMaterial material = Material(Simple("Demagnetization B-H Curve", null, null,
+                Var("Magnetic Field Intensity", "A m^-1", "Magnetic Field Intensity", false, "-900000,-450000,0"),
+                Dep("Magnetic Flux Density", "T", "Magnetic Flux Density", "0,0.6,1.2")));
 
             string commands = Commands(material, nonlinear: false, analysisType: ATEmag, physicsType: ATElectromagnetic);
 
@@ -107,8 +79,8 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Tests
         [Fact]
         public void BHCurve_WithNonlinearEffectsOff_AddsRelativePermeability()
         {
-            IMaterial material = Material(Property("B-H Curve", null, null,
-                "Magnetic Field Intensity|A m^-1|Magnetic Field Intensity|i|0,100,1000", "Magnetic Flux Density|T|Magnetic Flux Density|d|0,0.8,1.5"));
+            IMaterial material = Material(Simple("B-H Curve", null, null,
+                Var("Magnetic Field Intensity", "A m^-1", "Magnetic Field Intensity", false, "0,100,1000"), Dep("Magnetic Flux Density", "T", "Magnetic Flux Density", "0,0.8,1.5")));
 
             Assert.Equal("MP,MURX,1,10000,\n", Commands(material, nonlinear: false, analysisType: ATEmag, physicsType: ATElectromagnetic));
         }
