@@ -232,14 +232,15 @@ namespace Melmedex.SolverManager.ServerLib
     public static class Utility
     {
         /// <summary>
-        /// True where a cohesive-zone variable does not apply to the chosen debonding mode: the normal-direction
-        /// variables in tangential mode, the tangential ones in normal mode. Mixed mode uses them all.
+        /// True where a cohesive-zone variable does not apply to the chosen debonding mode: the normal-direction variables
+        /// (normal stress, contact gap, normal separation) in tangential-slip mode, the tangential ones in normal-separation
+        /// mode. Mixed mode, or no mode, uses them all.
         /// </summary>
         public static bool IsCZMDebondingModeVariableRO(string variableName, string debondingMode)
         {
             if (string.IsNullOrEmpty(variableName) || string.IsNullOrEmpty(debondingMode)) return false;
-            bool normal = variableName.Contains("Normal");
-            bool tangential = variableName.Contains("Tangential") || variableName.Contains("Shear");
+            bool normal = variableName.Contains("Normal") || variableName.Contains("Gap");
+            bool tangential = variableName.Contains("Tangential");
             if (debondingMode.StartsWith("Normal")) return tangential;
             if (debondingMode.StartsWith("Tangential")) return normal;
             return false;

@@ -178,14 +178,15 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Tests
         }
 
         [Fact]
-        public void BilinearCohesiveZone_GivesCZMBILI()
+        public void CohesiveZoneDebonding_InTangentialMode_WritesZeroForTheNormalVariables()
         {
-            string commands = Nmm(Simple("Bilinear for Interface Delamination", null, null, Temperature("20"),
-                Dep("Maximum Normal Traction", "MPa", "Stress", "50"), Dep("Normal Displacement Jump at Completion of Debonding", "mm", "Length", "0.1"),
-                Dep("Maximum Tangential Traction", "MPa", "Stress", "40"), Dep("Tangential Displacement Jump at Completion of Debonding", "mm", "Length", "0.2"),
-                Dep("Ratio", "", "Dimensionless", "0.5"), Dep("Non-Dimensional Weighting Parameter", "", "Dimensionless", "0")));
+            string commands = Nmm(Property("Separation-Distance based Debonding", null, null, "{}",
+                Table(null, "{\"Debonding Interface Mode\":\"Tangential Slip\",\"Tangential Slip Under Normal Compression\":\"Yes\"}",
+                    Temperature("20"), Dep("Maximum Normal Contact Stress", "MPa", "Stress", "50"),
+                    Dep("Contact Gap at the Completion of Debonding", "mm", "Length", "0.1"), Dep("Maximum Equivalent Tangential Contact Stress", "MPa", "Stress", "40"),
+                    Dep("Tangential Slip at the Completion of Debonding", "m", "Length", "0.0002"), Dep("Artificial Damping Coefficient", "s", "Time", "0.01"))));
 
-            Assert.Equal("\nTB,CZM,4,1,,BILI\nTBTEMP,20\nTBDATA,1,50,0.1,40,0.2,0.5,0\n", commands);
+            Assert.Equal("\nTB,CZM,4,1,,CBDD\nTBTEMP,20\nTBDATA,1,0,0,40,0.2,0.01,1\n", commands);
         }
 
         [Fact]

@@ -45,6 +45,17 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Tests
         }
 
         [Fact]
+        public void ConstantVaryingWithTemperatureAndFrequency_InterpolatesAtTheFrequencyDefault()
+        {
+            IMaterial material = Material(Simple("Density", null, null,
+                Var("Temperature", "C", "Temperature", false, "20,100,20,100", "{\"Field Variable\":\"Temperature\"}"),
+                Var("Frequency", "Hz", "Frequency", false, "10,10,100,100", "{\"Field Variable\":\"Frequency\",\"Default Data\":\"55\"}"),
+                Dep("Density", "kg m^-3", "Density", "1000,900,2000,1800")));
+
+            Assert.StartsWith("MPTEMP,,,,,,,,\nMPTEMP,1,20\nMPTEMP,2,100\nMPDATA,DENS,1,1,1500,1350\n", Commands(material));
+        }
+
+        [Fact]
         public void DensityOff_LeavesDensityOut()
         {
             string commands = Commands(Material(Density, Elasticity), density: false);
