@@ -52,7 +52,7 @@ namespace Ans.TabularData
         }
 
         public string Name { get; private set; }
-        public string Qualification { get; set; }
+        public string Qualification { get; private set; }
     }
 
     public class QualifierColl : IQualifierColl

@@ -139,11 +139,6 @@ namespace Melmedex.Core.Units
             return name != null && systems.ContainsKey(name);
         }
 
-        public static bool IsUnit(string name)
-        {
-            return units.ContainsKey(name ?? string.Empty);
-        }
-
         /// <summary>The unit of a quantity type in a unit system; null when the quantity type is not known.</summary>
         public static string GetQuantityUnitForUnitSystem(string unitSystem, string quantityType)
         {

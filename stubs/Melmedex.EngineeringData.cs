@@ -124,7 +124,6 @@ namespace Melmedex.EngineeringData.Core
         public string QuantityType { get; private set; }
         public bool Dependent { get; private set; }
         public QualifierColl Qualifiers { get; private set; }
-        public int Count { get { return data.Count; } }
         public IDatumColl DatumColl { get { return new DatumList(data); } }
 
         public IDatum GetDatum(int row, bool useDefault)
@@ -171,7 +170,6 @@ namespace Melmedex.EngineeringData.Core
     {
         private readonly List<IDataVariable> items;
 
-        public DataVariableColl() : this(new List<IDataVariable>()) { }
         public DataVariableColl(List<IDataVariable> items) { this.items = items; }
 
         public int Count { get { return items.Count; } }
@@ -180,11 +178,7 @@ namespace Melmedex.EngineeringData.Core
 
         public IDataVariable AddNew(string typeName, bool dependent, string unit)
         {
-            return Add(new DataVariable(typeName, null, dependent, unit, null));
-        }
-
-        public DataVariable Add(DataVariable variable)
-        {
+            var variable = new DataVariable(typeName, null, dependent, unit, null);
             items.Add(variable);
             return variable;
         }
