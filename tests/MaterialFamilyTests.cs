@@ -149,9 +149,9 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Tests
         public void UserMaterial_GivesTBUSERWithItsConstantsPerTemperature()
         {
             string user = "{\"UserMat\":\"USER\"}";
-            string commands = Nmm(Property("User Parameters", null, null, user, Table("Model Coefficients", user,
+            string commands = Nmm(Property("User Parameters", null, null, user, Table("Model Coefficients", user, Temperature("20,100"),
                 Dep("Param1", "", "Dimensionless", "1.5,2.5", "{\"UserMat Constant\":\"1\"}"),
-                Dep("Param2", "", "Dimensionless", "3,4", "{\"UserMat Constant\":\"2\"}"), Temperature("20,100"))));
+                Dep("Param2", "", "Dimensionless", "3,4", "{\"UserMat Constant\":\"2\"}"))));
 
             Assert.Equal("! Start User Defined Material Model\nTB,USER,4,2,2\nTBTEMP,20\nTBDATA,1,1.5,3\nTBTEMP,100\nTBDATA,1,2.5,4\n" +
                          "! End User Defined Material Model\n", commands);

@@ -83,7 +83,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
                 {
                     // get the variable indices
                     string optVarIndex = materialPropertyData.Dependents.Get(ivar).GetQualifierActiveOptionByName("UserMat Constant");
-                    varDef.Add(Convert.ToInt32(optVarIndex), materialPropertyData.Variables.Get(ivar).Name);
+                    varDef.Add(Convert.ToInt32(optVarIndex), materialPropertyData.Dependents.Get(ivar).Name);
                 }
 
                 // Get the independent variable; should be only one..
