@@ -69,6 +69,13 @@ namespace Ans.TabularData
             return items.FirstOrDefault(q => q.Name == name);
         }
 
+        /// <summary>The active option (value) of the qualifier of that name; null when there is none.</summary>
+        public string GetActiveOptionByName(string name)
+        {
+            IQualifier q = GetByName(name);
+            return q == null ? null : q.Qualification;
+        }
+
         public IEnumerator<IQualifier> GetEnumerator() { return items.GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }

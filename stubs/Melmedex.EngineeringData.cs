@@ -149,12 +149,7 @@ namespace Melmedex.EngineeringData.Core
         }
 
         public IQualifier GetQualifierByName(string name) { return Qualifiers.GetByName(name); }
-
-        public string GetQualifierActiveOptionByName(string name)
-        {
-            IQualifier q = GetQualifierByName(name);
-            return q == null ? null : q.Qualification;
-        }
+        public string GetQualifierActiveOptionByName(string name) { return Qualifiers.GetActiveOptionByName(name); }
 
         private class DatumList : IDatumColl
         {
@@ -388,12 +383,7 @@ namespace Melmedex.EngineeringData.Material
         public IDataVariable GetVariableByType(string typeName) { return variables.FirstOrDefault(v => v.TypeName == typeName); }
         public IMaterialVariable GetMaterialVariableByType(string typeName) { return GetVariableByType(typeName); }
         public IQualifier GetQualifierByName(string name) { return qualifiers.GetByName(name); }
-
-        public string GetQualifierActiveOptionByName(string name)
-        {
-            IQualifier q = GetQualifierByName(name);
-            return q == null ? null : q.Qualification;
-        }
+        public string GetQualifierActiveOptionByName(string name) { return qualifiers.GetActiveOptionByName(name); }
 
         public ISortedVariableTable GetSortedRowSet(string variableName)
         {
