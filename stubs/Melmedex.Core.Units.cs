@@ -47,8 +47,8 @@ namespace Melmedex.Core.Units
             return Unit.Length == 0 ? value : value + " [" + Unit + "]";
         }
 
-        public static bool operator >(Quantity a, Quantity b) { return a.Value > b.Value; }
-        public static bool operator <(Quantity a, Quantity b) { return a.Value < b.Value; }
+        public static bool operator >(Quantity a, Quantity b) { return a.Value > UnitsManager.Convert(b.Value, b.Unit, a.Unit); }
+        public static bool operator <(Quantity a, Quantity b) { return a.Value < UnitsManager.Convert(b.Value, b.Unit, a.Unit); }
     }
 
     /// <summary>Unit systems and conversions: value in base unit = value * Factor + Offset.</summary>

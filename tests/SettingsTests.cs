@@ -1,3 +1,4 @@
+using Melmedex.Core.Units;
 using Melmedex.SolverManager.ServerLib;
 using Xunit;
 
@@ -149,6 +150,12 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Tests
 
             Assert.True(settings.IsValid("RangeMaximum"));
             Assert.Equal("100 [Hz]", settings.GetDisplayString("RangeMaximum"));
+
+            settings.RangeMinimum = SolverSettings.CreateQuantity(100.0, "Frequency");
+            settings.RangeMaximum = Quantity.Parse("0.05 [kHz]");
+            Assert.False(settings.IsValid("RangeMaximum"));
+            settings.RangeMaximum = Quantity.Parse("0.5 [kHz]");
+            Assert.True(settings.IsValid("RangeMaximum"));
         }
 
         [Fact]
