@@ -86,18 +86,20 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Tests
         [Fact]
         public void Elasticity_VaryingWithAUserFieldVariable_GivesTBFIELDAndTBIN()
         {
-            string commands = Nmm(Simple("Elasticity", "Isotropic", null,
+            // Bounds left to the program come from the table (in F), already in the unit system.
+            string commands = Nmm(Property("Elasticity", "Isotropic", null, "{}", Table(null, "{\"Field Variable Compatible\":\"\"}",
                 Var("Humidity", "", "Dimensionless", false, "0,50,0,50", "{\"Field Variable\":\"UF01\",\"Default Data\":\"0\",\"Lower Limit\":\"0\",\"Upper Limit\":\"100\"}"),
-                Var("Temperature", "C", "Temperature", false, "20,20,100,100", "{\"Field Variable\":\"Temperature\"}"),
+                Var("Temperature", "F", "Temperature", false, "68,68,212,212",
+                    "{\"Field Variable\":\"Temperature\",\"Lower Limit\":\"Program Controlled\",\"Upper Limit\":\"Program Controlled\"}"),
                 Dep("Young's Modulus", "GPa", "Stress", "200,180,190,170"), Dep("Poisson's Ratio", "", "Poisson's Ratio", "0.3,0.3,0.31,0.31"),
-                Var("Interpolation Options", "", "Dimensionless", false, "", "{\"AlgorithmType\":\"Linear Multivariate\"}")));
+                Var("Interpolation Options", "", "Dimensionless", false, "", "{\"AlgorithmType\":\"Linear Multivariate\"}"))));
 
             Assert.Equal("\nTB,ELASTIC,4,,,ISOT\n" +
                          "TBFIELD,UF01,0 ! Humidity\nTBFIELD,TEMP,20 ! Temperature\nTBDATA,1,200000,0.3\n" +
                          "TBFIELD,UF01,0 ! Humidity\nTBFIELD,TEMP,100 ! Temperature\nTBDATA,1,190000,0.31\n" +
                          "TBFIELD,UF01,50 ! Humidity\nTBFIELD,TEMP,20 ! Temperature\nTBDATA,1,180000,0.3\n" +
                          "TBFIELD,UF01,50 ! Humidity\nTBFIELD,TEMP,100 ! Temperature\nTBDATA,1,170000,0.31\n" +
-                         "TBIN,ALGO,LMUL\nTBIN,DEFA,UF01,0\nTBIN,BNDS,UF01,0,100\n", commands);
+                         "TBIN,ALGO,LMUL\nTBIN,DEFA,UF01,0\nTBIN,BNDS,UF01,0,100\nTBIN,BNDS,Temperature,20,100\n", commands);
         }
 
         [Fact]

@@ -323,9 +323,11 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
         fieldVariables = MELMEDEXMatPropCmdsUtils.FindFieldVariables(this.parentMaterial);
         dMin = FindMinMax(fieldVariables, variable.Name, true, this.inputSettings.UnitSystem);
       }
-
-      Melmedex.Core.Units.Quantity quantityMin = new Melmedex.Core.Units.Quantity(dMin, variable.Unit);
-      dMin = quantityMin.ConvertToUnitSystem(this.inputSettings.UnitSystem, variable.QuantityType).Value;
+      else
+      {
+        Melmedex.Core.Units.Quantity quantityMin = new Melmedex.Core.Units.Quantity(dMin, variable.Unit);
+        dMin = quantityMin.ConvertToUnitSystem(this.inputSettings.UnitSystem, variable.QuantityType).Value;
+      }
 
       double dMax;
       if (double.TryParse(qualMax.Qualification, out dMax) == false)
@@ -337,9 +339,11 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
 
         dMax = FindMinMax(fieldVariables, variable.Name, false, this.inputSettings.UnitSystem);
       }
-
-      Melmedex.Core.Units.Quantity quantityMax = new Melmedex.Core.Units.Quantity(dMax, variable.Unit);
-      dMax = quantityMax.ConvertToUnitSystem(this.inputSettings.UnitSystem, variable.QuantityType).Value;
+      else
+      {
+        Melmedex.Core.Units.Quantity quantityMax = new Melmedex.Core.Units.Quantity(dMax, variable.Unit);
+        dMax = quantityMax.ConvertToUnitSystem(this.inputSettings.UnitSystem, variable.QuantityType).Value;
+      }
 
       string option = variable.GetQualifierActiveOptionByName("Field Variable");
       command.AppendFormat(CultureInfo.InvariantCulture, "TBIN,BNDS,{0},{1:g},{2:g}\n", option, dMin, dMax);
