@@ -8,9 +8,6 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Tests
     // The nonlinear, field-variable and special families of GetMaterialDataRepresentation (unit system DS_SOLV_NMM).
     public class MaterialFamilyTests
     {
-        private const int ATStress = 0x1, ATHarmonic = 0x10, ATEmag = 0x20;
-        private const int ATMechanical = 0x1, ATElectromagnetic = 0x8, ATAcoustic = 0x40;
-
         private static string Nmm(params string[] properties)
         {
             return Commands(Material(properties), id: 4, unitSystem: "DS_SOLV_NMM", analysisType: ATStress, physicsType: ATMechanical);

@@ -47,6 +47,10 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Tests
             return MaterialReader.FromJson("{\"Name\":\"M\",\"Properties\":[" + string.Join(",", properties) + "]}");
         }
 
+        // The plug-in's AnalysisType and PhysicsType flags (internal there) that the tests hand in.
+        public const int ATStress = 0x1, ATHarmonic = 0x10, ATEmag = 0x20;
+        public const int ATMechanical = 0x1, ATElectromagnetic = 0x8, ATAcoustic = 0x40;
+
         // The settings array: id, unit system, nonlinear, thermal strain, polarization +X, body temperature, FE modeler,
         // density, analysis type, physics type (the plug-in's AnalysisType / PhysicsType flags, as ints).
         public static string Commands(IMaterial material, int id = 1, string unitSystem = "DS_SOLV_MKS", bool nonlinear = true,

@@ -7,9 +7,6 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Tests
 {
     public class MaterialTests
     {
-        private const int ATEmag = 0x20;
-        private const int ATElectromagnetic = 0x8;
-
         private static readonly string Density = Simple("Density", null, null, Dep("Density", "kg m^-3", "Density", "7850"));
         private static readonly string Elasticity = Simple("Elasticity", "Isotropic", null,
             Dep("Young's Modulus", "Pa", "Stress", "2e11"), Dep("Poisson's Ratio", "", "Poisson's Ratio", "0.3"));
