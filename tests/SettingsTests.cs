@@ -89,6 +89,15 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Tests
 
             steps.EndTime(3, 2.0);
             Assert.Equal(3.0, steps.EndTime(3));
+
+            // a current step past the last one, or left past it when steps are removed, moves to the last step
+            steps.Current = 5;
+            Assert.Equal(3, steps.Current);
+            Assert.Equal(3.0, settings.StepEndTime);
+            steps.Count = 2;
+            Assert.Equal(2, steps.Current);
+            settings.StepEndTime = 2.25;
+            Assert.Equal(2.25, steps.EndTime(2));
         }
 
         [Fact]
@@ -113,6 +122,11 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Tests
 
             Assert.True(settings.AllowDisplay("HeatConvergenceTolerance"));
             Assert.Equal(PropertyItemStyles.STYLE_NORMAL | PropertyItemStyles.STYLE_READONLY, settings.GetType("HeatConvergenceTolerance"));
+
+            settings.AutoTimeStepping = ProgramControlType.On;
+            settings.DefinedBy = AutoTimeSteppingDefinedBy.Time;
+            Assert.True(settings.AllowDisplay("InitialTimeStep"));
+            Assert.Equal(PropertyItemStyles.STYLE_NORMAL, settings.GetType("InitialTimeStep"));
         }
 
         [Fact]
@@ -126,6 +140,10 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Tests
             Assert.True(settings.AllowDisplay("DefinedBy"));
             Assert.Equal(PropertyItemStyles.LISTSTANDARD_MANDATORY, settings.GetType("DefinedBy"));
             Assert.Equal("1 [s]", settings.GetDisplayString("StepEndTime"));
+            Assert.True(settings.AllowEdit("FutureAnalysis"));
+
+            settings.DefinedBy = AutoTimeSteppingDefinedBy.Time;
+            Assert.Equal(PropertyItemStyles.None, settings.GetType("InitialTimeStep"));
         }
 
         [Fact]
@@ -145,6 +163,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Tests
         {
             var settings = new MELMEDEXHarmonicMechanicalSettings();
             Assert.False(settings.IsValid("RangeMaximum"));
+            Assert.True(settings.AllowEdit("FutureAnalysis"));
 
             settings.RangeMaximum = SolverSettings.CreateQuantity(100.0, "Frequency");
 
@@ -180,6 +199,9 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Tests
             settings.WeakSprings = ProgramControlType.On;
 
             Assert.True(settings.AllowDisplay("SpringStiffnessSetting"));
+
+            settings.FutureAnalysis = FutureIntent.SaveRestartFiles;
+            Assert.Equal(PropertyItemStyles.Default, settings.GetType("SaveMelmedexDb"));
         }
 
         [Fact]
@@ -209,6 +231,15 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Tests
 
             Assert.True(settings.AllowDisplay("VoltageConvergenceTolerance"));
             Assert.False(settings.IsValid("VoltageConvergenceTolerance"));
+
+            settings.AutoTimeStepping = ProgramControlType.On;
+            Assert.Equal(PropertyItemStyles.Combo, settings.GetType("DefinedBy"));
+            string[] strings;
+            uint[] values;
+            settings.GetPredefinedStrings("DefinedBy", out strings, out values);
+            Assert.Equal(new[] { "Substeps", "Time" }, strings);
+            settings.GetPredefinedStrings("CarryOverTimeStep", out strings, out values);
+            Assert.Equal(new[] { "Off", "On" }, strings);
         }
 
         [Fact]

@@ -190,7 +190,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX
                 propertyName == "CarryOverTimeStep" || propertyName == "TimeStep" ||
                 propertyName == "TimeIntegration" || propertyName == "NonlinearSolution" ||
                 propertyName == "SolverTypeSetting" || propertyName == "SaveMelmedexDb" ||
-                propertyName == "SaveMelmedexDb" || propertyName == "DeleteUnneededFiles" ||
+                propertyName == "FutureAnalysis" || propertyName == "DeleteUnneededFiles" ||
                 propertyName == "CalculateResultsAt" || propertyName == "NumberOfTimePoints" ||
                 propertyName == "LineSearch" || propertyName == "HeatConvergence" ||
                 propertyName == "TemperatureConvergence" || propertyName == "HeatConvergenceTolerance" ||
@@ -282,7 +282,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX
             if (propertyName == "InitialTimeStep" || propertyName == "MinimumTimeStep" ||
                     propertyName == "MaximumTimeStep")
             {
-                if (autoTimeStepping == ProgramControlType.ProgramControlled)
+                if (autoTimeStepping != ProgramControlType.ProgramControlled)
                     return PropertyItemStyles.None;
                 else
                     return (PropertyItemStyles) 0x100080;

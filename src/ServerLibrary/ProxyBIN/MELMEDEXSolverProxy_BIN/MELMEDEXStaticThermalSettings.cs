@@ -357,7 +357,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX
 				|| (propertyName == "MinimumTimeStep")
 				|| (propertyName == "MaximumTimeStep"))
 			{
-				if (autoTimeStepping == ProgramControlType.ProgramControlled)
+				if (autoTimeStepping != ProgramControlType.ProgramControlled)
 				{
 					return (PropertyItemStyles.STYLE_NORMAL);
 				}

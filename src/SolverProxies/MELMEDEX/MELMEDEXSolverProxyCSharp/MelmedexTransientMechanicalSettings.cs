@@ -784,6 +784,12 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX
         {
             if (e.Name == "NumberOfSteps")
             {
+                // a count below one is not valid: the steps stay as they are
+                if (numberOfSteps <= 0)
+                {
+                    return;
+                }
+
                 ResizeTimeArray(ref stepEndTimes, true);
                 ResizeTimeArray(ref initialTimeSteps, false);
                 ResizeTimeArray(ref minimumTimeSteps, false);
@@ -792,6 +798,12 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX
                 bool[] tempCotarray = carryOverTimeSteps;
                 carryOverTimeSteps = new bool[numberOfSteps];
                 Array.Copy(tempCotarray, carryOverTimeSteps, System.Math.Min(tempCotarray.Length, carryOverTimeSteps.Length));
+
+                // the current step moves back to the last step that is left
+                if (currentStepNumber > numberOfSteps)
+                {
+                    CurrentStepNumber = numberOfSteps;
+                }
                 
                 // Force refresh of property sheet
                 this.OnSettingValueChanged(true);
@@ -800,6 +812,8 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX
             }
             else if (e.Name == "CurrentStepNumber")
             {
+                // only an existing step can be the current one
+                currentStepNumber = System.Math.Max(1, System.Math.Min(currentStepNumber, stepEndTimes.Length));
                 this.SuppressEventNotification();
                 stepEndTime = stepEndTimes[currentStepNumber - 1];
                 initialTimeStep = initialTimeSteps[currentStepNumber - 1];

@@ -302,7 +302,9 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX
                 propertyName == "NonlinearSolution" ||
                 propertyName == "VoltageConvergence" ||
                 propertyName == "CurrentConvergence" ||
-                propertyName == "FutureAnalysis")
+                propertyName == "FutureAnalysis" ||
+                propertyName == "DefinedBy" ||
+                propertyName == "CarryOverTimeStep")
             {
                 return PropertyItemStyles.Combo;
             }
@@ -425,6 +427,18 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX
                                                                     MELMEDEXSolverProxyStrings.ID_LastTimePoint,
                                                                     MELMEDEXSolverProxyStrings.ID_EquallySpacedTimePoints};
                 values = new uint[] { 0, 1, 2 };
+            }
+            else if (t == typeof(AutoTimeSteppingDefinedBy))
+            {
+                strings = new String[] { MELMEDEXSolverProxyStrings.ID_Substeps,
+                                                                    MELMEDEXSolverProxyStrings.ID_Time };
+                values = new uint[] { 0, 1 };
+            }
+            else if (t == typeof(OffOn))
+            {
+                strings = new String[] { MELMEDEXSolverProxyStrings.ID_Off,
+                                                                    MELMEDEXSolverProxyStrings.ID_On };
+                values = new uint[] { 0, 1 };
             }
             else if (propertyName == "SaveMelmedexDb" || propertyName == "DeleteUnneededFiles" || propertyName == "NonlinearSolution")
             {

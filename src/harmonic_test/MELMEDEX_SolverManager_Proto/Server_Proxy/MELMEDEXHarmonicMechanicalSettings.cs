@@ -159,6 +159,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX
                 (propertyName == "MaxNodesToFind") ||
                 (propertyName == "ModalRangeMinimum") ||
                 (propertyName == "ModalRangeMaximum") ||
+                (propertyName == "FutureAnalysis") ||
                 (propertyName == "SaveMelmedexDb") ||
                 (propertyName == "DeleteUnneededFiles") ||
                 (propertyName == "StoreResultsAtAllFrequencies")||

@@ -150,7 +150,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX
 
                 if (saveIntent == true)
                 {
-                    return PropertyItemStyles.DirectorySelector;
+                    return PropertyItemStyles.Default;
                 }
                 else
                 {
