@@ -47,6 +47,12 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Tests
                 Dep("Material Constant C1", "MPa", "Stress", "5000"), Dep("Material Constant γ1", "", "Dimensionless", "50")));
 
             Assert.Equal("\nTB,CHABOCHE,4,,1\nTBDATA,1,250,5000,50\n", commands);
+
+            var backstresses = Enumerable.Range(1, 6).SelectMany(i => new[] { Dep("Material Constant C" + i, "MPa", "Stress", (1000 * i).ToString()),
+                Dep("Material Constant γ" + i, "", "Dimensionless", (10 * i).ToString()) });
+            commands = Nmm(Simple("Kinematic Hardening", null, "Chaboche",
+                new[] { Temperature("20"), Dep("Yield Stress", "MPa", "Stress", "250") }.Concat(backstresses).ToArray()));
+            Assert.Equal("\nTB,CHABOCHE,4,,6\nTBDATA,1,250,1000,10,2000,20,3000\nTBDATA,7,30,4000,40,5000,50,6000\nTBDATA,13,60\n", commands);
         }
 
         [Fact]
@@ -131,6 +137,16 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Tests
         }
 
         [Fact]
+        public void DamageInitiationCriteria_GiveOneFieldPerCriterionSixToATBDATALine()
+        {
+            string[] options = { "Maximum Strain", "Maximum Stress", "Puck", "Hashin", "LaRc03", "LaRc04", "Maximum Stress" };
+            string commands = Nmm(Simple("Damage Initiation Criteria", null, null, options.Select((o, i) =>
+                Dep("Criterion " + i, "", "Dimensionless", "0", "{\"Failure Criteria Option\":\"" + o + "\"}")).ToArray()));
+
+            Assert.Equal("\nTB,DMGI,4,0,4,FCRT\nTBDATA,1,1,2,3,4,5,6\nTBDATA,7,2\n", commands);
+        }
+
+        [Fact]
         public void GasketModel_GivesCompressionAndTransverseShearTables()
         {
             string set1 = "{\"Data Set\":\"1\"}";
@@ -142,6 +158,14 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Tests
             Assert.Equal("! Gasket properties\nTB,GASKET,4,1,3,COMP       ! compression curve \nTBTEMP,20\n" +
                          "TBPT,,0,0\nTBPT,,0.1,10\nTBPT,,0.2,40\n" +
                          "TB,GASKET,4,1,2,TSS        ! transverse shear stiffness\nTBTEMP,20\nTBDATA,1,5,6        ! - tssx, tssy\n", commands);
+
+            // an initial gap, alone or with a maximum tension stress, under a culture whose decimal separator is a comma
+            string gap = Property("Gasket Model", null, null, "{}", Table("Temperature", set1, Temperature("20")));
+            Assert.StartsWith("! Gasket properties\nTB,GASKET,4,1,,PARA        ! general parameters\nTBDATA,1,0.05        ! - initial gap\n",
+                UnderCommaCulture(() => Commands(Material(gap), id: 4, unitSystem: "DS_SOLV_NMM", gasketGap: 0.05)));
+            string tension = gap.Replace("]}]}", "]}," + Table("Gasket Parameters", set1, Dep("Maximum Tension Stress", "MPa", "Stress", "1.5")) + "]}");
+            Assert.Contains("TBTEMP,20\nTBDATA,1,0.05,,1.5        ! - intial gap, maximum tension stress\n",
+                UnderCommaCulture(() => Commands(Material(tension), id: 4, unitSystem: "DS_SOLV_NMM", gasketGap: 0.05)));
         }
 
         [Fact]
@@ -154,6 +178,13 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Tests
 
             Assert.Equal("! Start User Defined Material Model\nTB,USER,4,2,2\nTBTEMP,20\nTBDATA,1,1.5,3\nTBTEMP,100\nTBDATA,1,2.5,4\n" +
                          "! End User Defined Material Model\n", commands);
+
+            // constants 2, 8 and 14: empty fields fill the gaps, six to a TBDATA line
+            commands = Nmm(Property("User Parameters", null, null, user, Table("Model Coefficients", user, Temperature("20"),
+                Dep("Param2", "", "Dimensionless", "2.5", "{\"UserMat Constant\":\"2\"}"),
+                Dep("Param8", "", "Dimensionless", "8.5", "{\"UserMat Constant\":\"8\"}"),
+                Dep("Param14", "", "Dimensionless", "14.5", "{\"UserMat Constant\":\"14\"}"))));
+            Assert.Contains("TBDATA,1,,2.5,,,,\nTBDATA,7,,8.5,,,,\nTBDATA,13,,14.5\n", commands);
         }
 
         [Fact]
@@ -163,6 +194,13 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Tests
                 Simple("Speed of Sound", null, null, Dep("Speed of Sound", "m s^-1", "Velocity", "343"))), id: 2, analysisType: ATHarmonic, physicsType: ATAcoustic);
 
             Assert.Equal("MP,DENS,2,1.2,\t! kg m^-3\nMP,SONC,2,343,\t! m s^-1\n", commands);
+
+            // varying with frequency, under a culture whose decimal separator is a comma
+            string frequency = Var("Frequency", "Hz", "Frequency", false, "10.5,100.5", "{\"Field Variable\":\"Frequency\"}");
+            commands = UnderCommaCulture(() => Commands(Material(Simple("Density", null, null, frequency, Dep("Density", "kg m^-3", "Density", "1.25,1.5"))),
+                id: 2, analysisType: ATHarmonic, physicsType: ATAcoustic));
+            Assert.Equal("TB,AFDM,2, , ,MAT\nTBFIELD,FREQ,10.5\nTBDATA,1,1.25, , , , , \nTBDATA,7, \n" +
+                         "TBFIELD,FREQ,100.5\nTBDATA,1,1.5, , , , , \nTBDATA,7, \n", commands);
         }
 
         [Fact]

@@ -1,3 +1,5 @@
+using System;
+using System.Globalization;
 using System.Linq;
 using Melmedex.EngineeringData.Material;
 
@@ -52,12 +54,27 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Tests
         public const int ATMechanical = 0x1, ATElectromagnetic = 0x8, ATAcoustic = 0x40;
 
         // The settings array: id, unit system, nonlinear, thermal strain, polarization +X, body temperature, FE modeler,
-        // density, analysis type, physics type (the plug-in's AnalysisType / PhysicsType flags, as ints).
+        // density, analysis type, physics type (the plug-in's AnalysisType / PhysicsType flags, as ints), gasket initial gap.
         public static string Commands(IMaterial material, int id = 1, string unitSystem = "DS_SOLV_MKS", bool nonlinear = true,
-            double bodyTemperature = 22.0, bool density = true, int analysisType = 0, int physicsType = 0)
+            double bodyTemperature = 22.0, bool density = true, int analysisType = 0, int physicsType = 0, double gasketGap = 0.0)
         {
-            object[] settings = { id, unitSystem, nonlinear, true, true, bodyTemperature, false, density, analysisType, physicsType };
+            object[] settings = { id, unitSystem, nonlinear, true, true, bodyTemperature, false, density, analysisType, physicsType, gasketGap };
             return new MELMEDEXProxy().GetMaterialDataRepresentation(material, settings);
+        }
+
+        // The commands as a host on a machine whose decimal separator is a comma gets them.
+        public static string UnderCommaCulture(Func<string> commands)
+        {
+            CultureInfo before = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                return commands();
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = before;
+            }
         }
     }
 }

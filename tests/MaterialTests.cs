@@ -50,6 +50,13 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Tests
                 Dep("Density", "kg m^-3", "Density", "1000,900,2000,1800")));
 
             Assert.StartsWith("MPTEMP,,,,,,,,\nMPTEMP,1,20\nMPTEMP,2,100\nMPDATA,DENS,1,1,1500,1350\n", Commands(material));
+
+            IMaterial fractional = Material(Simple("Density", null, null,
+                Var("Temperature", "C", "Temperature", false, "20.5,100.5,20.5,100.5", "{\"Field Variable\":\"Temperature\"}"),
+                Var("Frequency", "Hz", "Frequency", false, "10,10,100,100", "{\"Field Variable\":\"Frequency\",\"Default Data\":\"55\"}"),
+                Dep("Density", "kg m^-3", "Density", "1000.5,900,2000,1800")));
+            Assert.StartsWith("MPTEMP,,,,,,,,\nMPTEMP,1,20.5\nMPTEMP,2,100.5\nMPDATA,DENS,1,1,1500.25,1350\n",
+                UnderCommaCulture(() => Commands(fractional)));
         }
 
         [Fact]

@@ -659,7 +659,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
         if (sub3 == 0)
         {
           iTemp = iTemp == 0 ? 1 : iTemp + 6;
-          command.AppendFormat(CultureInfo.InvariantCulture, "TBDATA,{0}", iTemp);
+          command.AppendFormat(CultureInfo.InvariantCulture, iTemp == 1 ? "TBDATA,{0}" : "\nTBDATA,{0}", iTemp);
         }
 
         if (++sub3 == 6)
@@ -1113,7 +1113,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
                 command.AppendFormat(
                     CultureInfo.InvariantCulture,
                     "\nTBDATA,{0},",
-                    (iTemp / 6) * 7);
+                    count0 + iTemp);
               }
 
               if (col < this.materialPropertyData.Variables.Count - 1)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using Ans.ComponentSystem;
@@ -29,6 +30,8 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
 
         public string CreateCommand()
         {
+            definedMaterialPropertyDatas.Clear();
+            definedAcousticPropertyList.Clear();
             var commandString = new StringBuilder();
             if (!IsAcousticAnalysis(inputSettings))
             {
@@ -226,7 +229,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
             {
                 double fieldData = fieldVariableData;
                 Ans.GIL.Interop.GeneralInterpolationLibraryQuery query = new GeneralInterpolationLibraryQuery();
-                commandString.AppendFormat("MPTEMP,{0},{1:g}\n", index++, fieldData);
+                commandString.AppendFormat(CultureInfo.InvariantCulture, "MPTEMP,{0},{1:g}\n", index++, fieldData);
                 query.AddQueryVariable("Temperature", new[] { fieldData });
                 datumData.Add((gilInstance.Query(query))[0, 0]);
             }
@@ -248,7 +251,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
                     }
                     commandString.AppendFormat("{0}MPDATA,{1},{2},{3}", str, dependentCmdSuffix, "MELMEDEX_MATERIAL_ID", index1);
                 }
-                commandString.AppendFormat(",{0}", datum);
+                commandString.AppendFormat(CultureInfo.InvariantCulture, ",{0}", datum);
                 index1++;
             }
             commandString.AppendFormat("\n");
@@ -276,7 +279,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
             var dependentCmdSuffix = MELMEDEXMatPropCmdsUtils.GetMaterialVariableLabel(dependentVariable.TypeName,
                 materialPropertyData.DefinitionMethod);
             var datumData = gilInstance.Query(query);
-            commandString.AppendFormat("MP,{0},{1},{2}\n", dependentCmdSuffix, "MELMEDEX_MATERIAL_ID", datumData[0, 0]);
+            commandString.AppendFormat(CultureInfo.InvariantCulture, "MP,{0},{1},{2}\n", dependentCmdSuffix, "MELMEDEX_MATERIAL_ID", datumData[0, 0]);
         }
 
         private void WriteFrequencyData(Dictionary<string, SortedSet<double>> uniqueFieldData, ref List<GeneralInterpolationLibrary> gilInstances,
@@ -286,9 +289,9 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
             {
                 if (hasTempData)
                 {
-                    commandString.AppendFormat("TBFIELD,{0},{1}\n", MaterialVariableTypeName.DefinedFieldVariables["Temperature"], temp);
+                    commandString.AppendFormat(CultureInfo.InvariantCulture, "TBFIELD,{0},{1}\n", MaterialVariableTypeName.DefinedFieldVariables["Temperature"], temp);
                 }
-                commandString.AppendFormat("TBFIELD,{0},{1}\n", MaterialVariableTypeName.DefinedFieldVariables["Frequency"], freq);
+                commandString.AppendFormat(CultureInfo.InvariantCulture, "TBFIELD,{0},{1}\n", MaterialVariableTypeName.DefinedFieldVariables["Frequency"], freq);
                 int index = 1;
                 var str = string.Empty;
                 var gilIndex = 0;
@@ -321,7 +324,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
                         var datumData = gilInstances[gilIndex++].Query(query);
                         if (datumData != null && datumData.Length > 0)
                         {
-                            commandString.AppendFormat(",{0}", datumData[0, 0]);
+                            commandString.AppendFormat(CultureInfo.InvariantCulture, ",{0}", datumData[0, 0]);
                         }
                     }
                     index++;

@@ -126,15 +126,15 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
                             }
                             while (irecord != var.Key)
                             {
-                                if (irecfield != 0)
-                                {
-                                    // Remove the last newline in the field, and change it to ","
-                                    command.Length -= 1;
-                                    command.Append(",\n");
-                                }
+                                // Remove the last newline in the field (or the last "," of the header), and change it to ",\n"
+                                command.Length -= 1;
+                                command.Append(",\n");
                                 ++irecord;
                                 if (++irecfield == 6)
+                                {
+                                    irecfield = 0;
                                     command.AppendFormat(CultureInfo.InvariantCulture, "TBDATA,{0},", irecord);
+                                }
                             }
                             // Get the variable data from the dependent variables
                             IDatum dep = rSet.GetDatum(irow, var.Value, inputSettings.UnitSystem);

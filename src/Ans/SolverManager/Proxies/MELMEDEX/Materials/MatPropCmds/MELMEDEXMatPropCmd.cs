@@ -149,7 +149,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
                 if (dInitialGap > 0)
                 {
                     command.AppendFormat("TB,{0},{1},{2},,PARA        ! general parameters\n", _gasketPropLabel, "MELMEDEX_MATERIAL_ID", 1);
-                    command.AppendFormat("TBDATA,1,{0}        ! - initial gap\n", dInitialGap);
+                    command.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "TBDATA,1,{0}        ! - initial gap\n", dInitialGap);
                 }
                 return;
             }
@@ -171,7 +171,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
                     if (tensionStress != null)
                     {
                         IDatum max = tensionStress.GetConvertedDatum(0, inputSettings.UnitSystem, true);
-                        command.AppendFormat("TBDATA,1,{0},,{1}        ! - intial gap, maximum tension stress\n", dInitialGap, max.Value);
+                        command.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "TBDATA,1,{0},,{1}        ! - intial gap, maximum tension stress\n", dInitialGap, max.Value);
                     }
                 }
                 else
@@ -179,7 +179,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
                     if (bFirst)
                     {
                         command.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "TBTEMP,{0:g}\n", dataSetTempEntry.Value);
-                        command.AppendFormat("TBDATA,1,{0}        ! - initial gap\n", dInitialGap);
+                        command.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "TBDATA,1,{0}        ! - initial gap\n", dInitialGap);
                     }
                 }
                 bFirst = false;

@@ -1645,7 +1645,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
                 double curTemp = (double)temp;
 
                 var query = new GeneralInterpolationLibraryQuery();
-                commandString.AppendFormat("MPTEMP,{0},{1:g}\n", tempVarCount++, curTemp);
+                commandString.AppendFormat(CultureInfo.InvariantCulture, "MPTEMP,{0},{1:g}\n", tempVarCount++, curTemp);
                 query.AddQueryVariable("Temperature", new double[] { curTemp });
                 dependentVals.Add(gilInstance.Query(query)[0, 0]);
             }
@@ -1667,7 +1667,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
                     commandString.AppendFormat("{0}MPDATA,{1},{2},{3}", newlineChar, variableTypeLabel, MELMEDEXMatPropCmdsUtils.MATERIAL_ID_TOKEN, count);
                 }
 
-                commandString.AppendFormat(",{0}", local);
+                commandString.AppendFormat(CultureInfo.InvariantCulture, ",{0}", local);
                 ++count;
             }
             commandString.AppendFormat("\n");
@@ -1690,7 +1690,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
             IDataVariable dependentVariable = materialPropertyData.Dependents.Get(0);
             string variableTypeLabel = GetMaterialVariableLabel(dependentVariable.TypeName, materialPropertyData.DefinitionMethod);
             var result = gilInstance.Query(query);
-            commandString.AppendFormat("MP,{0},{1},{2}\n", variableTypeLabel, MELMEDEXMatPropCmdsUtils.MATERIAL_ID_TOKEN, result[0, 0]);
+            commandString.AppendFormat(CultureInfo.InvariantCulture, "MP,{0},{1},{2}\n", variableTypeLabel, MELMEDEXMatPropCmdsUtils.MATERIAL_ID_TOKEN, result[0, 0]);
         }
 
         public static void PopulateGIL(GeneralInterpolationLibrary gil, IMaterialPropertyData materialPropertyData, ref Dictionary<string, SortedSet<double>> uniqueFieldData, MelmedexMaterialInputSettings inputSettings)
