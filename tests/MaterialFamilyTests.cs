@@ -163,7 +163,8 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Tests
             string gap = Property("Gasket Model", null, null, "{}", Table("Temperature", set1, Temperature("20")));
             Assert.StartsWith("! Gasket properties\nTB,GASKET,4,1,,PARA        ! general parameters\nTBDATA,1,0.05        ! - initial gap\n",
                 UnderCommaCulture(() => Commands(Material(gap), id: 4, unitSystem: "DS_SOLV_NMM", gasketGap: 0.05)));
-            string tension = gap.Replace("]}]}", "]}," + Table("Gasket Parameters", set1, Dep("Maximum Tension Stress", "MPa", "Stress", "1.5")) + "]}");
+            string tension = Property("Gasket Model", null, null, "{}", Table("Temperature", set1, Temperature("20")),
+                Table("Gasket Parameters", set1, Dep("Maximum Tension Stress", "MPa", "Stress", "1.5")));
             Assert.Contains("TBTEMP,20\nTBDATA,1,0.05,,1.5        ! - intial gap, maximum tension stress\n",
                 UnderCommaCulture(() => Commands(Material(tension), id: 4, unitSystem: "DS_SOLV_NMM", gasketGap: 0.05)));
         }
