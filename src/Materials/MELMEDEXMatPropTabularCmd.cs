@@ -146,7 +146,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
     /// <param name="optionLabel">optional label</param>
     private void CreateTB(long nTemp, long nPts, StringBuilder command, string optionLabel = null)
     {
-      command.AppendFormat("\nTB,{0},{1},", MELMEDEXMatPropCmdsUtils.GetMaterialPropertyLabel(this.materialProperty), "MELMEDEX_MATERIAL_ID");
+      command.AppendFormat("\nTB,{0},{1},", MELMEDEXMatPropCmdsUtils.GetMaterialPropertyLabel(this.materialProperty), MELMEDEXMatPropCmdsUtils.MATERIAL_ID_TOKEN);
 
       if (nTemp != -1)
       {
@@ -194,7 +194,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
           {
             continue;
           }
-          else if (this.varNames[j] == "DUMMY_VARIABLE_NAME")
+          else if (this.varNames[j] == MELMEDEXMatPropCmdsUtils.DUMMY_VARIABLE_NAME)
           {
             nVar = this.varNames.Count;
             tbDataIndex++;
@@ -204,8 +204,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
           command.AppendFormat(CultureInfo.InvariantCulture, "TBDATA,{0},", tbDataIndex++);
           IDataVariable variable = this.materialPropertyData.GetVariableByType(this.varNames[j]);
 
-          IDatum value;
-          value = value = variable.GetConvertedDatum(i, this.inputSettings.UnitSystem, true);
+          IDatum value = variable.GetConvertedDatum(i, this.inputSettings.UnitSystem, true);
           if (value != null)
           {
             command.AppendFormat(CultureInfo.InvariantCulture, "{0:g}\n", value.Value);
@@ -232,7 +231,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
         bool hasData = false;
         foreach (IDatum datum in variable.DatumColl)
         {
-          if (Melmedex.Math.Compare.EqualRelative(7.888609052210118E-31, datum.Value) == false)
+          if (Melmedex.Math.Compare.EqualRelative(MELMEDEXMatPropCmdsUtils.TINY_VAL, datum.Value) == false)
           {
             hasData = true;
             break;
@@ -458,7 +457,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
             {
               double refValue = dref.GetConvertedDatum(this.inputSettings.UnitSystem, datum.Key.QuantityType).Value;
 
-              if (!Melmedex.Math.Compare.EqualRelative(7.888609052210118E-31, refValue))
+              if (!Melmedex.Math.Compare.EqualRelative(MELMEDEXMatPropCmdsUtils.TINY_VAL, refValue))
               {
                 // example output: TBFIELD,PRES,1e5 ! Force Flow Solver
                 command.AppendFormat(CultureInfo.InvariantCulture, "TBFIELD,{0},{1:g} ! {2}\n", datum.Value, refValue, datum.Key.Name);
@@ -527,7 +526,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
     /// <param name="useDegrees">Indicates whether to use Degree or not</param>
     private void CreateTBTEMPandTBDATA(StringBuilder command, bool WriteTBDATAEachTime, bool useDegrees = false)
     {
-      int nVar = this.varNames.Contains("DUMMY_VARIABLE_NAME") ? this.varNames.Count : this.materialPropertyData.Variables.Count;
+      int nVar = this.varNames.Contains(MELMEDEXMatPropCmdsUtils.DUMMY_VARIABLE_NAME) ? this.varNames.Count : this.materialPropertyData.Variables.Count;
 
       // all the material properties can be defined with temperature and field variables.
       // Material properties which also support only field variables and not temperature are
@@ -563,21 +562,21 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
 
       for (int index = 0; index < NPTS; index++)
       {
-        ISortedVariableTable sub1 = temp.UniqueSet.Get(index);
-        sub1.OrderBy = this.varNames[0];
+        ISortedVariableTable temperatureSet = temp.UniqueSet.Get(index);
+        temperatureSet.OrderBy = this.varNames[0];
 
         // NOTE: There may be multiple temperature values for a single row per bug: 202270
         // for temperature dependent but not field variable based materials
         IDatum value;
         if (tempDatum != null)
         {
-          value = sub1.GetDatum(0, "Temperature", this.inputSettings.UnitSystem);
+          value = temperatureSet.GetDatum(0, "Temperature", this.inputSettings.UnitSystem);
           if (value != null)
           {
             double canvalue = value.GetConvertedDatum(this.inputSettings.UnitSystem, "Temperature").Value;
 
             // avoid the tbtemp for none support
-            if (NPTS > 1 || (NPTS == 1 && !Melmedex.Math.Compare.EqualRelative(7.888609052210118E-31, canvalue)))
+            if (NPTS > 1 || (NPTS == 1 && !Melmedex.Math.Compare.EqualRelative(MELMEDEXMatPropCmdsUtils.TINY_VAL, canvalue)))
             {
               command.AppendFormat(CultureInfo.InvariantCulture, "TBTEMP,{0:g}\n", canvalue);
             }
@@ -586,13 +585,13 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
 
         int tbDataIndex = 1;
         int tbdataCount = 0;
-        for (int col = 0; col < sub1.Count; col++)
+        for (int col = 0; col < temperatureSet.Count; col++)
         {
           for (int j = 0; j < nVar; j++)
           {
             if (j < this.varNames.Count && this.varNames[j] != "Temperature" && this.varNames[j] != "Index i")
             {
-              if (this.varNames[j] == "DUMMY_VARIABLE_NAME")
+              if (this.varNames[j] == MELMEDEXMatPropCmdsUtils.DUMMY_VARIABLE_NAME)
               {
                 tbDataIndex++;
               }
@@ -609,7 +608,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
                   command.AppendFormat(CultureInfo.InvariantCulture, "TBDATA,{0},", tbDataIndex);
                 }
 
-                value = sub1.GetDatum(col, this.varNames[j], this.inputSettings.UnitSystem);
+                value = temperatureSet.GetDatum(col, this.varNames[j], this.inputSettings.UnitSystem);
                 if (value != null)
                 {
                   // fix the next to last "," from above to 6 values per row else leave it and append
@@ -651,20 +650,20 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
       // LOOP THROUGH TEMPERATURES AND DETERMINE THE NUMBER OF POINTS FOR EACH TEMPERATURE
       this.CreateTB(0, -1, command);
 
-      int iTemp = 0, sub3 = 0;
+      int tbDataIndex = 0, valuesOnLine = 0;
       for (uint j = 0; j < this.materialPropertyData.Variables.Count; j++)
       {
         IDataVariable variable = this.materialPropertyData.Variables.Get((int)j);
 
-        if (sub3 == 0)
+        if (valuesOnLine == 0)
         {
-          iTemp = iTemp == 0 ? 1 : iTemp + 6;
-          command.AppendFormat(CultureInfo.InvariantCulture, iTemp == 1 ? "TBDATA,{0}" : "\nTBDATA,{0}", iTemp);
+          tbDataIndex = tbDataIndex == 0 ? 1 : tbDataIndex + 6;
+          command.AppendFormat(CultureInfo.InvariantCulture, tbDataIndex == 1 ? "TBDATA,{0}" : "\nTBDATA,{0}", tbDataIndex);
         }
 
-        if (++sub3 == 6)
+        if (++valuesOnLine == 6)
         {
-          sub3 = 0;
+          valuesOnLine = 0;
         }
 
         if (this.materialPropertyData.Name == "Damage Initiation Criteria")
@@ -722,9 +721,9 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
       for (uint j = nToSkip; j < this.materialPropertyData.RowsCount; j++)
       {
         IDatum value = this.materialPropertyData.PrimaryIndependent.GetConvertedDatum(j, this.inputSettings.UnitSystem, true);
-        IDatum value0 = dependent.GetConvertedDatum(j, this.inputSettings.UnitSystem, true);
+        IDatum dependentValue = dependent.GetConvertedDatum(j, this.inputSettings.UnitSystem, true);
 
-        command.AppendFormat(CultureInfo.InvariantCulture, "TBPT,,{0:g},{1:g}\n", value.Value, value0.Value);
+        command.AppendFormat(CultureInfo.InvariantCulture, "TBPT,,{0:g},{1:g}\n", value.Value, dependentValue.Value);
       }
     }
 
@@ -745,15 +744,15 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
         }
         else
         {
-          orderBy += "::" + this.varNames[i];
+          orderBy += MELMEDEXMatPropCmdsUtils.VARIABLE_SEPARATOR + this.varNames[i];
         }
       }
 
       // TBTEMP, TBPT,
-      ISortedVariableTable TempStressSla2 = this.materialPropertyData.GetSortedRowSet(this.varNames[this.varNames.Count - 1]);
+      ISortedVariableTable temperatureSets = this.materialPropertyData.GetSortedRowSet(this.varNames[this.varNames.Count - 1]);
 
       #region ignore the partially defined commands (TBTEMP & TBPT)
-      if (TempStressSla2.Count <= 1)
+      if (temperatureSets.Count <= 1)
       {
         this.CreateTBPT(command);
         return;
@@ -780,13 +779,13 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
       int NPTS = 0;
 
       // get the minimum number of points
-      int temp = TempStressSla2.UniqueSet.Count;
-      for (int j = 0; j < temp; j++)
+      int temperatureCount = temperatureSets.UniqueSet.Count;
+      for (int j = 0; j < temperatureCount; j++)
       {
-        ISortedVariableTable TempStressSla3 = TempStressSla2.UniqueSet.Get(j);
-        if (TempStressSla3.Count > NPTS)
+        ISortedVariableTable temperatureSet = temperatureSets.UniqueSet.Get(j);
+        if (temperatureSet.Count > NPTS)
         {
-          NPTS = TempStressSla3.Count;
+          NPTS = temperatureSet.Count;
         }
       }
 
@@ -794,29 +793,29 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
       command.Append("\n");
 
       // em.data.summary does not have valid index.
-      if (TempStressSla2.Count > 0)
+      if (temperatureSets.Count > 0)
       {
-        this.CreateTB(temp, NPTS, command);
+        this.CreateTB(temperatureCount, NPTS, command);
       }
 
       #region data transformation
       // primary Loop create TB data
-      for (int j = 0; j < temp; j++)
+      for (int j = 0; j < temperatureCount; j++)
       {
         // Round 1 -- INNER LOOP
-        ISortedVariableTable TempStressSla3 = TempStressSla2.UniqueSet.Get(j);
-        TempStressSla3.OrderBy = orderBy;
+        ISortedVariableTable temperatureSet = temperatureSets.UniqueSet.Get(j);
+        temperatureSet.OrderBy = orderBy;
 
-        if (TempStressSla3.Count > 0)
+        if (temperatureSet.Count > 0)
         {
-          IDatum dependentData = TempStressSla3.GetDatum(0, independentTemperature.TypeName, this.inputSettings.UnitSystem);
+          IDatum dependentData = temperatureSet.GetDatum(0, independentTemperature.TypeName, this.inputSettings.UnitSystem);
           command.AppendFormat(CultureInfo.InvariantCulture, "TBTEMP,{0:g}\n", dependentData.Value);
 
           // Round 2 -- Data Write
-          for (int count = 0; count < TempStressSla3.Count; count++)
+          for (int count = 0; count < temperatureSet.Count; count++)
           {
-            IDatum stresspart = TempStressSla3.GetDatum(count, primaryStress.TypeName, this.inputSettings.UnitSystem);
-            IDatum strainpart = TempStressSla3.GetDatum(count, dependentStrain.TypeName, this.inputSettings.UnitSystem);
+            IDatum stresspart = temperatureSet.GetDatum(count, primaryStress.TypeName, this.inputSettings.UnitSystem);
+            IDatum strainpart = temperatureSet.GetDatum(count, dependentStrain.TypeName, this.inputSettings.UnitSystem);
             command.AppendFormat(
                 CultureInfo.InvariantCulture,
                 "TBPT,,{0:g},{1:g}\n",
@@ -836,21 +835,21 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
     {
       this.CreateTB(-1, 21, command);
 
-      int iTemp = 0, sub3 = 0;
+      int tbDataIndex = 0, valuesOnLine = 0;
       for (uint j = 0; j < this.materialPropertyData.Variables.Count; j++)
       {
         IDataVariable variable = this.materialPropertyData.Variables.Get((int)j);
         for (uint count = j; count < this.materialPropertyData.RowsCount; count++)
         {
-          if (sub3 == 0)
+          if (valuesOnLine == 0)
           {
-            iTemp = iTemp == 0 ? 1 : iTemp + 6;
-            command.AppendFormat(CultureInfo.InvariantCulture, "\nTBDATA,{0}", iTemp);
+            tbDataIndex = tbDataIndex == 0 ? 1 : tbDataIndex + 6;
+            command.AppendFormat(CultureInfo.InvariantCulture, "\nTBDATA,{0}", tbDataIndex);
           }
 
-          if (++sub3 == 6)
+          if (++valuesOnLine == 6)
           {
-            sub3 = 0;
+            valuesOnLine = 0;
           }
 
           IDatum value = variable.GetConvertedDatum(count, this.inputSettings.UnitSystem, true);
@@ -882,7 +881,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
     /// <param name="command">Output command</param>
     private void CreateDamageEvolutionLaw(StringBuilder command)
     {
-      this.materialPropertyData = this.materialProperty.MaterialPropertyDatas.Get(0) as IMaterialPropertyData;
+      this.materialPropertyData = this.materialProperty.MaterialPropertyDatas.Get(0);
       if (this.materialPropertyData == null)
       {
         return;
@@ -1018,7 +1017,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
         {
           double refValue = dref.GetConvertedDatum(this.inputSettings.UnitSystem, "Temperature").Value;
 
-          if (temperatureCount > 1 || (temperatureCount == 1 && Melmedex.Math.Compare.EqualRelative(7.888609052210118E-31, refValue) == false))
+          if (temperatureCount > 1 || (temperatureCount == 1 && Melmedex.Math.Compare.EqualRelative(MELMEDEXMatPropCmdsUtils.TINY_VAL, refValue) == false))
           {
             command.AppendFormat(CultureInfo.InvariantCulture, "TBTEMP,{0:g}\n", refValue);
           }
@@ -1058,23 +1057,23 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
     /// <param name="command">Output command</param>
     private void CreateChaboche(StringBuilder command)
     {
-      int iTemp = 0;
-      int count0 = 1;
-      int count1 = (this.materialPropertyData.Variables.Count - 2) / 2;
+      int valueCount = 0;
+      int tbDataIndex = 1;
+      int backstressCount = (this.materialPropertyData.Variables.Count - 2) / 2;
 
       // even number of variables to exclude temperature
-      int count2 = this.materialPropertyData.RowsCount;
+      int temperatureCount = this.materialPropertyData.RowsCount;
 
-      if (count2 == 1)
+      if (temperatureCount == 1)
       {
-        count2 = -1;
+        temperatureCount = -1;
       }
 
-      this.CreateTB(count2, count1, command);
+      this.CreateTB(temperatureCount, backstressCount, command);
 
       for (uint j = 0; j < this.materialPropertyData.RowsCount; j++)
       {
-        iTemp = 0;
+        valueCount = 0;
 
         // TEMPERATURE
         IDataVariable temperature = null;
@@ -1096,7 +1095,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
           }
         }
 
-        command.AppendFormat(CultureInfo.InvariantCulture, "TBDATA,{0},", count0);
+        command.AppendFormat(CultureInfo.InvariantCulture, "TBDATA,{0},", tbDataIndex);
 
         for (int col = 0; col < this.materialPropertyData.Variables.Count; col++)
         {
@@ -1107,13 +1106,13 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
 
             if (value != null)
             {
-              if (iTemp % 6 == 0 && col > 1)
+              if (valueCount % 6 == 0 && col > 1)
               {
                 command.Length -= 1;
                 command.AppendFormat(
                     CultureInfo.InvariantCulture,
                     "\nTBDATA,{0},",
-                    count0 + iTemp);
+                    tbDataIndex + valueCount);
               }
 
               if (col < this.materialPropertyData.Variables.Count - 1)
@@ -1125,7 +1124,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
                 command.AppendFormat(CultureInfo.InvariantCulture, "{0:g}\n", value.Value);
               }
 
-              iTemp++;
+              valueCount++;
             }
           }
         }
@@ -1149,8 +1148,8 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
       }
 
       // GET ANY REQUIRED COUNTS
-      ISortedVariableTable TempStressSla2 = temp.UniqueSet.Get(0);
-      int NPTS = TempStressSla2.Count;
+      ISortedVariableTable firstTemperatureSet = temp.UniqueSet.Get(0);
+      int NPTS = firstTemperatureSet.Count;
       IMaterialProperty VolumetricTestData = this.parentMaterial.GetPropertyByType("Volumetric Test Data");
       if (VolumetricTestData != null)
       {
@@ -1171,7 +1170,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
 
       if (temperatureSet == 1)
       {
-        IDatum referenceTemperature = TempStressSla2.GetDatum(0, "Temperature", this.inputSettings.UnitSystem);
+        IDatum referenceTemperature = firstTemperatureSet.GetDatum(0, "Temperature", this.inputSettings.UnitSystem);
         if (MELMEDEXMatPropCmdsUtils.IsUndefinedValue(referenceTemperature.Value))
         {
           // if there is only one row and temperature is undefined call TB,HYPER,...
@@ -1190,11 +1189,11 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
       }
 
       // WRITE THE COMMANDS
-      for (int temper1Count = 0; temper1Count < temperatureSet; temper1Count++)
+      for (int temperatureIndex = 0; temperatureIndex < temperatureSet; temperatureIndex++)
       {
         // AUX STACK WITH VALUES OF SINGLE TEMPERATURE AND UNIQUE SET OF VARIABLES
         // WHICH CAN BE ONLY INDEX i
-        ISortedVariableTable sub = temp.UniqueSet.Get(temper1Count);
+        ISortedVariableTable sub = temp.UniqueSet.Get(temperatureIndex);
         sub.OrderBy = "Index i";
         IDatum value = sub.GetDatum(
             0,
@@ -1206,19 +1205,19 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
         }
 
         // Deformation Limit Cutoff, is the first thing to write regardless
-        IDatum value2 = sub.GetDatum(
+        IDatum cutoff = sub.GetDatum(
             0,
             "Deformation Limit Cutoff",
             this.inputSettings.UnitSystem);
 
         // if the cutoff is specified
-        if (value2 != null)
+        if (cutoff != null)
         {
           command.AppendFormat(
               CultureInfo.InvariantCulture,
               "TBDATA,{0},{1:g}\n",
               1,
-              value2.Value);
+              cutoff.Value);
         }
 
         // WRITE THE INCO DATA HERE
@@ -1228,17 +1227,17 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
           int iData = 3;
           for (int count = 0; count < sub.Count; count++)
           {
-            IDatum value3 = sub.GetDatum(
+            IDatum incompressibility = sub.GetDatum(
                 count,
                 "Incompressibility Parameter Di",
                 this.inputSettings.UnitSystem);
-            if (value3 != null)
+            if (incompressibility != null)
             {
               command.AppendFormat(
                   CultureInfo.InvariantCulture,
                   "TBDATA,{0},{1:g}\n",
                   iData++,
-                  value3.Value);
+                  incompressibility.Value);
             }
           }
         }
@@ -1295,20 +1294,20 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
 
       for (int tempSetLoop = 0; tempSetLoop < nTempSet; tempSetLoop++)
       {
-        ISortedVariableTable sub1 = tempTable.UniqueSet.Get(tempSetLoop);
+        ISortedVariableTable temperatureSet = tempTable.UniqueSet.Get(tempSetLoop);
         if (this.materialPropertyData.PrimaryIndependent != null)
         {
-          sub1.OrderBy = this.materialPropertyData.PrimaryIndependent.Name;
+          temperatureSet.OrderBy = this.materialPropertyData.PrimaryIndependent.Name;
         }
 
         // variables for writing the TBFIELD TEMP command if the value is non undefined.
-        IDatum value = sub1.GetDatum(0, "Temperature", this.inputSettings.UnitSystem);
+        IDatum value = temperatureSet.GetDatum(0, "Temperature", this.inputSettings.UnitSystem);
         if (!MELMEDEXMatPropCmdsUtils.IsUndefinedValue(value.Value))
         {
           command.AppendFormat(CultureInfo.InvariantCulture, "TBFIELD,TEMP,{0:g}\n", value.Value, value.Value);
         }
 
-        for (int valueLoop = 0; valueLoop < sub1.Count; valueLoop++)
+        for (int valueLoop = 0; valueLoop < temperatureSet.Count; valueLoop++)
         {
           command.Append("TBPT,");
 
@@ -1319,7 +1318,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
               IMaterialVariable materialVariable = this.materialPropertyData.GetMaterialVariableByType(this.varNames[variable]);
               if (materialVariable != null)
               {
-                IDatum datum = sub1.GetDatum(valueLoop, this.varNames[variable], this.inputSettings.UnitSystem);
+                IDatum datum = temperatureSet.GetDatum(valueLoop, this.varNames[variable], this.inputSettings.UnitSystem);
                 if (datum != null)
                 {
                   command.AppendFormat(CultureInfo.InvariantCulture, ",{0:g}", datum.Value);
@@ -1357,7 +1356,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
       Dictionary<string, IMaterialPropertyData> activeTables = new Dictionary<string, IMaterialPropertyData>();
       foreach (string tableName in this.varNames)
       {
-        IMaterialPropertyData curTable = this.materialProperty.MaterialPropertyDatas.GetByType(tableName, "Tool-Narayanaswamy w/ Fictive Temperature", null) as IMaterialPropertyData;
+        IMaterialPropertyData curTable = this.materialProperty.MaterialPropertyDatas.GetByType(tableName, "Tool-Narayanaswamy w/ Fictive Temperature", null);
         activeTables.Add(tableName, curTable);
       }
 
@@ -1384,8 +1383,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
     private void CreateTBDATAForNTF(int NPTS, StringBuilder command)
     {
       int tbdataCount = 0;
-      List<string> cachedVarNamesNTF = new List<string>();
-      cachedVarNamesNTF = MELMEDEXMatPropCmdsUtils.GetVariableLayout(this.materialPropertyData);
+      List<string> cachedVarNamesNTF = MELMEDEXMatPropCmdsUtils.GetVariableLayout(this.materialPropertyData);
 
       int nVar = this.materialPropertyData.RowsCount;
 
@@ -1444,8 +1442,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
           if (varName != "Index i")
           {
             IDataVariable variable = this.materialPropertyData.GetVariableByType(varName);
-            IDatum value;
-            value = value = variable.GetConvertedDatum(i, this.inputSettings.UnitSystem, true);
+            IDatum value = variable.GetConvertedDatum(i, this.inputSettings.UnitSystem, true);
             if (value != null)
             {
               // row-data fix , according to MELMEDEX80, NTF TBDATA,1, c1,    ,,,,
