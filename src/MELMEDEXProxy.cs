@@ -66,17 +66,17 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX
                 else
                     matSettings.bDensity = true;
                 if(inputSettingsArray.Length >= 9)
-                    matSettings.bAnalysisType=(AnalysisType)inputSettingsArray.GetValue(8);
+                    matSettings.kAnalysisType=(AnalysisType)inputSettingsArray.GetValue(8);
                 else
-                    matSettings.bAnalysisType = AnalysisType.ATUnknown;
+                    matSettings.kAnalysisType = AnalysisType.ATUnknown;
                 if (inputSettingsArray.Length >= 10)
                     matSettings.kPhysicsType = (PhysicsType)inputSettingsArray.GetValue(9);
                 else
                     matSettings.kPhysicsType = PhysicsType.ATUnknown;
                 if (inputSettingsArray.Length >= 11)
-                    matSettings.dGasketIntialGap = (double)inputSettingsArray.GetValue(10);
+                    matSettings.dGasketInitialGap = (double)inputSettingsArray.GetValue(10);
                 else
-                    matSettings.dGasketIntialGap = 0.0;
+                    matSettings.dGasketInitialGap = 0.0;
 
             }
             else
@@ -88,9 +88,9 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX
                 matSettings.dBodyReferenceTemp = 22.0;
                 matSettings.bCommandsForFEModeler = false;
                 matSettings.bDensity = true;
-                matSettings.bAnalysisType = AnalysisType.ATUnknown;
+                matSettings.kAnalysisType = AnalysisType.ATUnknown;
                 matSettings.kPhysicsType = PhysicsType.ATUnknown;
-                matSettings.dGasketIntialGap = 0.0;       
+                matSettings.dGasketInitialGap = 0.0;       
             }
 
             // Try to get material cmds from the cache...
@@ -100,8 +100,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX
             {
 				ICommandFactory MatFactory = new MELMEDEXMatCmdsFactory(inputObject as IMaterial, matSettings);
 
-				string cmdRep;
-				cmdRep = MatFactory.CreateCommand();
+				string cmdRep = MatFactory.CreateCommand();
 
             // Add acoustic factory
 				ICommandFactory AcousticFactory = new MELMEDEXAcousticCmdsFactory(inputObject as IMaterial, matSettings);

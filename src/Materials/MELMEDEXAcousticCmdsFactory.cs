@@ -152,7 +152,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
                     gilInstances.Add(new GeneralInterpolationLibrary());
                     PopulateGIL(gilInstances.Last(), materialPropertyData, ref uniqueFieldData);
                 }
-                commandString.AppendFormat("TB,AFDM,{0}, , ,MAT\n", "MELMEDEX_MATERIAL_ID");
+                commandString.AppendFormat("TB,AFDM,{0}, , ,MAT\n", MELMEDEXMatPropCmdsUtils.MATERIAL_ID_TOKEN);
 
                 bool hasTempData = uniqueFieldData["Temperature"].Count > 0;
                 if (hasTempData)
@@ -225,34 +225,32 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
             int index = 1;
             var datumData = new List<double>();
             commandString.AppendFormat("MPTEMP,,,,,,,,\n");
-            foreach (double fieldVariableData in uniqueFieldData["Temperature"])
+            foreach (double fieldData in uniqueFieldData["Temperature"])
             {
-                double fieldData = fieldVariableData;
                 Ans.GIL.Interop.GeneralInterpolationLibraryQuery query = new GeneralInterpolationLibraryQuery();
                 commandString.AppendFormat(CultureInfo.InvariantCulture, "MPTEMP,{0},{1:g}\n", index++, fieldData);
                 query.AddQueryVariable("Temperature", new[] { fieldData });
                 datumData.Add((gilInstance.Query(query))[0, 0]);
             }
 
-            int index1 = 1;
-            var str = string.Empty;
-            foreach (double mpDataDatum in datumData)
+            int mpDataIndex = 1;
+            var newlineChar = string.Empty;
+            foreach (double datum in datumData)
             {
-                var datum = mpDataDatum;
-                if (index1 == 1 || ((index1 - 1) % 6) == 0)
+                if (mpDataIndex == 1 || ((mpDataIndex - 1) % 6) == 0)
                 {
-                    if (index1 == 1)
+                    if (mpDataIndex == 1)
                     {
-                        str = string.Empty;
+                        newlineChar = string.Empty;
                     }
-                    if (index1 != 1 && (index1 - 1) % 6 == 0)
+                    if (mpDataIndex != 1 && (mpDataIndex - 1) % 6 == 0)
                     {
-                        str = "\n";
+                        newlineChar = "\n";
                     }
-                    commandString.AppendFormat("{0}MPDATA,{1},{2},{3}", str, dependentCmdSuffix, "MELMEDEX_MATERIAL_ID", index1);
+                    commandString.AppendFormat("{0}MPDATA,{1},{2},{3}", newlineChar, dependentCmdSuffix, MELMEDEXMatPropCmdsUtils.MATERIAL_ID_TOKEN, mpDataIndex);
                 }
                 commandString.AppendFormat(CultureInfo.InvariantCulture, ",{0}", datum);
-                index1++;
+                mpDataIndex++;
             }
             commandString.AppendFormat("\n");
         }
@@ -279,7 +277,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
             var dependentCmdSuffix = MELMEDEXMatPropCmdsUtils.GetMaterialVariableLabel(dependentVariable.TypeName,
                 materialPropertyData.DefinitionMethod);
             var datumData = gilInstance.Query(query);
-            commandString.AppendFormat(CultureInfo.InvariantCulture, "MP,{0},{1},{2}\n", dependentCmdSuffix, "MELMEDEX_MATERIAL_ID", datumData[0, 0]);
+            commandString.AppendFormat(CultureInfo.InvariantCulture, "MP,{0},{1},{2}\n", dependentCmdSuffix, MELMEDEXMatPropCmdsUtils.MATERIAL_ID_TOKEN, datumData[0, 0]);
         }
 
         private void WriteFrequencyData(Dictionary<string, SortedSet<double>> uniqueFieldData, ref List<GeneralInterpolationLibrary> gilInstances,
@@ -397,8 +395,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
             {
                 return double.MinValue;
             }
-            IQualifier qualifier = null;
-            qualifier = fieldVariable.GetQualifierByName("Default Data");
+            IQualifier qualifier = fieldVariable.GetQualifierByName("Default Data");
 
             double fieldData = double.MaxValue;
             if (qualifier != null && double.TryParse(qualifier.Qualification, out fieldData))
@@ -456,10 +453,9 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
             }
             foreach (IMaterialPropertyData data in property.MaterialPropertyDatas)
             {
-                bool isDefEqual = false, isBehaviorEqual = false;
-                isDefEqual = data.DefinitionMethod == definitionMethod || string.IsNullOrEmpty(data.DefinitionMethod)
+                bool isDefEqual = data.DefinitionMethod == definitionMethod || string.IsNullOrEmpty(data.DefinitionMethod)
                              && string.IsNullOrEmpty(definitionMethod);
-                isBehaviorEqual = data.Behavior == behavior || string.IsNullOrEmpty(data.Behavior)
+                bool isBehaviorEqual = data.Behavior == behavior || string.IsNullOrEmpty(data.Behavior)
                                   && string.IsNullOrEmpty(behavior);
 
                 if (isDefEqual && isBehaviorEqual)
@@ -488,7 +484,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
 
         public static bool IsModalAcousticsAnalysis(MelmedexMaterialInputSettings inputSettings)
         {
-            return IsAcousticAnalysis(inputSettings) && ((inputSettings.bAnalysisType & AnalysisType.ATModal) == AnalysisType.ATModal);
+            return IsAcousticAnalysis(inputSettings) && ((inputSettings.kAnalysisType & AnalysisType.ATModal) == AnalysisType.ATModal);
         }
 
         public static bool IsAcousticProperty(IMaterialProperty prop)

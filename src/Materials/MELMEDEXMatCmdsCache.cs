@@ -62,9 +62,9 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
         public bool bThermalStrainEffects;
         public bool bMatPolarizationDirectionPosX;
         public bool bDensity;
-        public AnalysisType bAnalysisType;
+        public AnalysisType kAnalysisType;
         public PhysicsType kPhysicsType;
-        public double dGasketIntialGap;
+        public double dGasketInitialGap;
         public bool bCommandsForFEModeler;
 
         public static bool operator ==(MelmedexMaterialInputSettings x, MelmedexMaterialInputSettings y)
@@ -76,9 +76,9 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
                    x.bMatPolarizationDirectionPosX == y.bMatPolarizationDirectionPosX &&
                    x.bCommandsForFEModeler == y.bCommandsForFEModeler &&
                    x.bDensity == y.bDensity &&
-                   x.bAnalysisType == y.bAnalysisType &&
+                   x.kAnalysisType == y.kAnalysisType &&
                    x.kPhysicsType == y.kPhysicsType &&
-                   x.dGasketIntialGap == y.dGasketIntialGap;
+                   x.dGasketInitialGap == y.dGasketInitialGap;
         }
 
         public static bool operator !=(MelmedexMaterialInputSettings x, MelmedexMaterialInputSettings y)

@@ -35,9 +35,9 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
                 this.PreProcessNonLinearCases();
             }
             if (material != null && material.GetPropertyByType("Field Variable") != null) {
-                cmd += ProcesssFieldVariableAliases();
+                cmd += ProcessFieldVariableAliases();
             }
-            var isAcousticAnalsyis = MELMEDEXAcousticCmdsFactory.IsAcousticAnalysis(inputSettings);
+            var isAcousticAnalysis = MELMEDEXAcousticCmdsFactory.IsAcousticAnalysis(inputSettings);
             bool isStrengthLimitsProperty= false;
             foreach (IMaterialProperty property in material.MaterialProperties)
             {
@@ -48,7 +48,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
                         isStrengthLimitsProperty = true;
                     }
 
-                    else if (!(isAcousticAnalsyis && MELMEDEXAcousticCmdsFactory.IsAcousticProperty(property)))
+                    else if (!(isAcousticAnalysis && MELMEDEXAcousticCmdsFactory.IsAcousticProperty(property)))
                     {
                         // We need mutual exceptions here
                         if (SupportsMutualExceptions(property))
@@ -62,8 +62,8 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
                             }
                             continue;
                         }
-                        ICommandFactory cmdsFactory1 = new MELMEDEXMatPropCmdsFactory(material, property, inputSettings);
-                        cmd += cmdsFactory1.CreateCommand();
+                        ICommandFactory propertyCmdsFactory = new MELMEDEXMatPropCmdsFactory(material, property, inputSettings);
+                        cmd += propertyCmdsFactory.CreateCommand();
                     }
                 }
             }
@@ -259,7 +259,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
             // Currently we only use temperature dependent multi-variate for input.
             var firstPropertytable = strengthLimitToTemperatureMap.First().Value;
             outputString.AppendFormat(System.Globalization.CultureInfo.InvariantCulture,
-                "\nTB,{0},{1},{2},20,1\n", MELMEDEXMatPropCmdsUtils.GetMaterialPropertyLabel(firstPropertytable.Item1), "MELMEDEX_MATERIAL_ID", temperatureTableForMaxPoints.UniqueSet.Count);
+                "\nTB,{0},{1},{2},20,1\n", MELMEDEXMatPropCmdsUtils.GetMaterialPropertyLabel(firstPropertytable.Item1), MELMEDEXMatPropCmdsUtils.MATERIAL_ID_TOKEN, temperatureTableForMaxPoints.UniqueSet.Count);
 
             foreach (var strengthLimitProperty in strengthLimitsproperties)
             {
@@ -282,7 +282,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
                     for(int k=0;k<layout.Count; k++)
                     {
                         if (layout[k] == "Temperature"
-                           || layout[k] == "DUMMY_VARIABLE_NAME")
+                           || layout[k] == MELMEDEXMatPropCmdsUtils.DUMMY_VARIABLE_NAME)
                         {
                             continue;
                         }
@@ -300,7 +300,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
         }
 
 
-        private string ProcesssFieldVariableAliases()
+        private string ProcessFieldVariableAliases()
         {
             StringBuilder command = new StringBuilder();
             IMaterialProperty prop = material.GetPropertyByType("Field Variable");

@@ -25,13 +25,13 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
         }
     }
 
-    internal class MELMEDEXMarPropGasketCmd : MELMEDEXMatPropCmd
+    internal class MELMEDEXMatPropGasketCmd : MELMEDEXMatPropCmd
     {
         private delegate void GasketCommandConstructor(StringBuilder command, Dictionary<int, IMaterialPropertyData> matPropData);
         private string _gasketPropLabel;
         private Dictionary<int, double> _dataSetTemperatures;
 
-        public MELMEDEXMarPropGasketCmd(IMaterial parentMaterial, IMaterialProperty MaterialProperty, MelmedexMaterialInputSettings InputSettings)
+        public MELMEDEXMatPropGasketCmd(IMaterial parentMaterial, IMaterialProperty MaterialProperty, MelmedexMaterialInputSettings InputSettings)
             : base(parentMaterial, MaterialProperty, InputSettings)
         {
             _gasketPropLabel = string.Empty;
@@ -122,7 +122,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
                 if (!propdataTypeNameDatasForGasket.Any(item=> item.Key == "Gasket Parameters"))
                 {
                     // Write data
-                    if (this.inputSettings.dGasketIntialGap > 0)
+                    if (this.inputSettings.dGasketInitialGap > 0)
                     {
                         GetGasketParamRep(command, null);
                     }
@@ -142,19 +142,19 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
         /// </summary>
         private void GetGasketParamRep(StringBuilder command, Dictionary<int, IMaterialPropertyData> gasketParameterDatas)
         {
-            double dInitialGap = this.inputSettings.dGasketIntialGap;
+            double dInitialGap = this.inputSettings.dGasketInitialGap;
 
             if (gasketParameterDatas == null || gasketParameterDatas.Count <= 0)
             {
                 if (dInitialGap > 0)
                 {
-                    command.AppendFormat("TB,{0},{1},{2},,PARA        ! general parameters\n", _gasketPropLabel, "MELMEDEX_MATERIAL_ID", 1);
+                    command.AppendFormat("TB,{0},{1},{2},,PARA        ! general parameters\n", _gasketPropLabel, MELMEDEXMatPropCmdsUtils.MATERIAL_ID_TOKEN, 1);
                     command.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "TBDATA,1,{0}        ! - initial gap\n", dInitialGap);
                 }
                 return;
             }
 
-            command.AppendFormat("TB,{0},{1},{2},,PARA        ! general parameters\n", _gasketPropLabel, "MELMEDEX_MATERIAL_ID", gasketParameterDatas.Count);
+            command.AppendFormat("TB,{0},{1},{2},,PARA        ! general parameters\n", _gasketPropLabel, MELMEDEXMatPropCmdsUtils.MATERIAL_ID_TOKEN, gasketParameterDatas.Count);
 
             bool bFirst = true;
 
@@ -197,7 +197,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
             }
 
             const int iNumOfData = 2;
-            command.AppendFormat("TB,{0},{1},{2},{3},TSS        ! transverse shear stiffness\n", _gasketPropLabel, "MELMEDEX_MATERIAL_ID",
+            command.AppendFormat("TB,{0},{1},{2},{3},TSS        ! transverse shear stiffness\n", _gasketPropLabel, MELMEDEXMatPropCmdsUtils.MATERIAL_ID_TOKEN,
                 transverseShearDatas.Count, iNumOfData);
 
             foreach (var dataSetTempEntry in _dataSetTemperatures)
@@ -231,7 +231,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
             }
 
             const int iNumOfData = 6;
-            command.AppendFormat("TB,{0},{1},{2},{3},TSMS        ! transverse shear and membrane stiffness\n", _gasketPropLabel, "MELMEDEX_MATERIAL_ID",
+            command.AppendFormat("TB,{0},{1},{2},{3},TSMS        ! transverse shear and membrane stiffness\n", _gasketPropLabel, MELMEDEXMatPropCmdsUtils.MATERIAL_ID_TOKEN,
                 transverseShearMembraneStiffnessDatas.Count, iNumOfData);
 
             foreach (var dataSetTempEntry in _dataSetTemperatures)
@@ -321,7 +321,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
                 suffix = strType.Substring(strTempType.Length);
             }
 
-            command.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "TB,GASKET,{0},{1},{2},{3}{4}\n", "MELMEDEX_MATERIAL_ID", propDatas.Count, iMaxPoints, strCurveKeyword, suffix);
+            command.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "TB,GASKET,{0},{1},{2},{3}{4}\n", MELMEDEXMatPropCmdsUtils.MATERIAL_ID_TOKEN, propDatas.Count, iMaxPoints, strCurveKeyword, suffix);
             foreach (var dataSetTempEntry in _dataSetTemperatures)
             {
                 if (propDatas.ContainsKey(dataSetTempEntry.Key))

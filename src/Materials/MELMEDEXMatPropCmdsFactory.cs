@@ -53,7 +53,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
                     cmd = new MELMEDEXMatPropComposedCmd(parentMaterial, materialProperty, inputSettings);
                     break;
                 case MELMEDEXMaterialCommandType.Gasket:
-                    cmd = new MELMEDEXMarPropGasketCmd(parentMaterial, materialProperty, inputSettings);
+                    cmd = new MELMEDEXMatPropGasketCmd(parentMaterial, materialProperty, inputSettings);
                     break;
                 case MELMEDEXMaterialCommandType.TB_USER_STATE:
                     cmd = new MELMEDEXMatPropUserMatCmd(parentMaterial, materialProperty, inputSettings);
@@ -169,8 +169,8 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
                     commandType = MELMEDEXMaterialCommandType.TBFIELD_TBDATA;
                     break;
                 case "B-H Curve":
-                    if (this.inputSettings.bAnalysisType == AnalysisType.ATEmag ||
-                        this.inputSettings.bAnalysisType == AnalysisType.ATElectric)
+                    if (this.inputSettings.kAnalysisType == AnalysisType.ATEmag ||
+                        this.inputSettings.kAnalysisType == AnalysisType.ATElectric)
                     {
                         commandType = MELMEDEXMaterialCommandType.TBPT;
                     }
@@ -196,8 +196,8 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
                     }
                     break;
                 case "Demagnetization B-H Curve":
-                    if (this.inputSettings.bAnalysisType == AnalysisType.ATEmag ||
-                        this.inputSettings.bAnalysisType == AnalysisType.ATElectric)
+                    if (this.inputSettings.kAnalysisType == AnalysisType.ATEmag ||
+                        this.inputSettings.kAnalysisType == AnalysisType.ATElectric)
                     {
                         commandType = MELMEDEXMaterialCommandType.TBPT_MP;
                     }

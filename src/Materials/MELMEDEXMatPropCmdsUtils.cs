@@ -646,9 +646,8 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
                             varLayout.Add("Temperature");
                             varLayout.Add("Yield Stress");
                             IVariableTable chabocheBackstrain = matProperty.MaterialPropertyDatas.Get(0);
-                            int backStrainCount = 0;
                             //substract one for temperature and subtract again for yield strength
-                            backStrainCount = (chabocheBackstrain.Variables.Count - 2) / 2;
+                            int backStrainCount = (chabocheBackstrain.Variables.Count - 2) / 2;
                             for (int i = 0; i < backStrainCount; i++)
                             {
                                 int varCount = i + 1;
@@ -1640,10 +1639,8 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
             List<double> dependentVals = new List<double>();
 
             commandString.AppendFormat("MPTEMP,,,,,,,,\n");
-            foreach (double temp in uniqueFieldData["Temperature"])
+            foreach (double curTemp in uniqueFieldData["Temperature"])
             {
-                double curTemp = (double)temp;
-
                 var query = new GeneralInterpolationLibraryQuery();
                 commandString.AppendFormat(CultureInfo.InvariantCulture, "MPTEMP,{0},{1:g}\n", tempVarCount++, curTemp);
                 query.AddQueryVariable("Temperature", new double[] { curTemp });
@@ -1655,7 +1652,6 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
 
             foreach (double dependentVal in dependentVals)
             {
-                double local = (double)dependentVal;
                 if (count == 1 || (count - 1) % 6 == 0)
                 {
                     if (count == 1)
@@ -1667,7 +1663,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
                     commandString.AppendFormat("{0}MPDATA,{1},{2},{3}", newlineChar, variableTypeLabel, MELMEDEXMatPropCmdsUtils.MATERIAL_ID_TOKEN, count);
                 }
 
-                commandString.AppendFormat(CultureInfo.InvariantCulture, ",{0}", local);
+                commandString.AppendFormat(CultureInfo.InvariantCulture, ",{0}", dependentVal);
                 ++count;
             }
             commandString.AppendFormat("\n");
@@ -1760,8 +1756,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
 
             if (!Melmedex.EngineeringData.MaterialVariableTypeName.DefinedFieldVariables.ContainsKey(fieldVariable.TypeName))
                 return double.MinValue;
-            IQualifier defaultQualifier = null;
-            defaultQualifier = fieldVariable.GetQualifierByName("Default Data");
+            IQualifier defaultQualifier = fieldVariable.GetQualifierByName("Default Data");
 
             double defaultValue = double.MaxValue;
             if (defaultQualifier != null && double.TryParse(defaultQualifier.Qualification, out defaultValue))
@@ -1827,9 +1822,8 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
                     if (data.GetQualifierByName("Field Variable Compatible") != null)
                     {
 
-                        foreach (IDataVariable dv in data.Variables)
+                        foreach (IDataVariable fv in data.Variables)
                         {
-                            var fv = dv;
                             if (fv != null)
                             {
                                 List<IDataVariable> list;

@@ -29,7 +29,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
             return matPropCommand.ToString();
         }
 
-        private void CreateTBPTandMP(StringBuilder command2)
+        private void CreateTBPTandMP(StringBuilder command)
         {
             IMaterialPropertyData matPropertyData = materialProperty.GetMaterialPropertyDataByType(materialProperty.TypeName, materialProperty.DefinitionMethod, materialProperty.Behavior);
             if (matPropertyData.RowsCount <= 0)
@@ -37,9 +37,9 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
                 return;
             }
 
-            command2.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "\nTB,{0},{1},,{2}\n",
+            command.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "\nTB,{0},{1},,{2}\n",
                                 MELMEDEXMatPropCmdsUtils.GetMaterialPropertyLabel(materialProperty),
-                                "MELMEDEX_MATERIAL_ID",
+                                MELMEDEXMatPropCmdsUtils.MATERIAL_ID_TOKEN,
                                 matPropertyData.RowsCount);
 
             double fieldVarValue = 0;
@@ -62,7 +62,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
 
                 fieldVarValue += firstStrainValue;
 
-                command2.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "TBPT,,{0:g},{1:g}\n", fieldVarValue, DV.Value);
+                command.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "TBPT,,{0:g},{1:g}\n", fieldVarValue, DV.Value);
             }
 
             if (this.inputSettings.bMatPolarizationDirectionPosX)
@@ -74,7 +74,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
                 coerciveValue = -firstStrainValue;
             }
 
-            command2.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "MP,{0},{1},{2:g}\n", coercive, "MELMEDEX_MATERIAL_ID", coerciveValue);
+            command.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "MP,{0},{1},{2:g}\n", coercive, MELMEDEXMatPropCmdsUtils.MATERIAL_ID_TOKEN, coerciveValue);
         }
     }
 }

@@ -19,27 +19,27 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
 
         public override string Create(MELMEDEXMaterialCommandType eMatPropCommand)
         {
-            StringBuilder matPropCommand2 = new StringBuilder();
+            StringBuilder matPropCommand = new StringBuilder();
 
             switch (eMatPropCommand)
             {
                 case MELMEDEXMaterialCommandType.ComposedMP:
                     if ((this.materialProperty.TypeName == "Elasticity") && (this.materialProperty.Behavior == "Isotropic"))
                     {
-                        CreateComposedMP("Young's Modulus", matPropCommand2);
-                        CreateComposedMP("Poisson's Ratio", matPropCommand2);
+                        CreateComposedMP("Young's Modulus", matPropCommand);
+                        CreateComposedMP("Poisson's Ratio", matPropCommand);
                     }
                     else
                     {
-                        CreateComposedMP(string.Empty, matPropCommand2);
+                        CreateComposedMP(string.Empty, matPropCommand);
                     }
                     break;
                 case MELMEDEXMaterialCommandType.PairedMP:
-                    CreatePairedMP(matPropCommand2);
+                    CreatePairedMP(matPropCommand);
                     break;
             }
 
-            return matPropCommand2.ToString();
+            return matPropCommand.ToString();
         }
 
         private void CreateComposedMP(string varName, StringBuilder command)
@@ -165,11 +165,11 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
                         {
                             if (nData > 1)
                             {
-                                command.AppendFormat("MPDATA,{0},{1}, ,", keyword, "MELMEDEX_MATERIAL_ID");
+                                command.AppendFormat("MPDATA,{0},{1}, ,", keyword, MELMEDEXMatPropCmdsUtils.MATERIAL_ID_TOKEN);
                             }
                             else
                             {
-                                command.AppendFormat("MP,{0},{1},", keyword, "MELMEDEX_MATERIAL_ID");
+                                command.AppendFormat("MP,{0},{1},", keyword, MELMEDEXMatPropCmdsUtils.MATERIAL_ID_TOKEN);
                             }
                         }
 
@@ -201,8 +201,8 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
                 {
                     tableNum = ndataCount + 1;
 
-                    IDatum datum2 = temp.GetConvertedDatum(ndataCount, unitSystem, true);
-                    command.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "MPTEMP,{0},{1:g}\n", tableNum, datum2.Value);
+                    IDatum datum = temp.GetConvertedDatum(ndataCount, unitSystem, true);
+                    command.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "MPTEMP,{0},{1:g}\n", tableNum, datum.Value);
                 }
             }
         }
@@ -229,7 +229,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
 
             if (!Compare.EqualRelative(refTempVal.Value, inputSettings.dBodyReferenceTemp))
             {
-                command.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "MPAMOD,{0},{1:g},", "MELMEDEX_MATERIAL_ID", refTempVal.Value);
+                command.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "MPAMOD,{0},{1:g},", MELMEDEXMatPropCmdsUtils.MATERIAL_ID_TOKEN, refTempVal.Value);
                 if (!string.IsNullOrEmpty(refTempVal.Unit))
                 {
                     command.AppendFormat("\t! {0}\n", refTempVal.Unit);
@@ -260,16 +260,15 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
             }
 
             string coerciveName = MELMEDEXMatPropCmdsUtils.GetMaterialVariableLabel("Coercive Force", materialProperty.DefinitionMethod);
-            command.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "MP,{0},{1},{2:g},\n", coerciveName, "MELMEDEX_MATERIAL_ID", forceVal);
+            command.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "MP,{0},{1},{2:g},\n", coerciveName, MELMEDEXMatPropCmdsUtils.MATERIAL_ID_TOKEN, forceVal);
 
-            double indVarVal = 0;
             IDataVariable IndependVar = materialPropertyData.GetVariableByType("Residual Induction");
             IDatum inddatum = IndependVar.GetConvertedDatum(0, inputSettings.UnitSystem, false);
 
-            indVarVal = inddatum.Value / (1.256637e-06 * System.Math.Abs(forcedatum.Value));
+            double indVarVal = inddatum.Value / (1.256637e-06 * System.Math.Abs(forcedatum.Value));
 
             string independName = MELMEDEXMatPropCmdsUtils.GetMaterialVariableLabel("Residual Induction", materialProperty.DefinitionMethod);
-            command.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "MP,{0},{1},{2:g},\n", independName, "MELMEDEX_MATERIAL_ID", indVarVal);
+            command.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "MP,{0},{1},{2:g},\n", independName, MELMEDEXMatPropCmdsUtils.MATERIAL_ID_TOKEN, indVarVal);
         }
     }
 }

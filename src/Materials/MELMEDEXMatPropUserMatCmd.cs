@@ -54,7 +54,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
                 // Number of constant sets..
                 int numConstSets = table.UniqueSet.Count;
 
-                command.AppendFormat("\nTB,{0},{1}",qual.Qualification,"MELMEDEX_MATERIAL_ID");
+                command.AppendFormat("\nTB,{0},{1}",qual.Qualification,MELMEDEXMatPropCmdsUtils.MATERIAL_ID_TOKEN);
 
                 // now append the number of data sets..
                 if (numConstSets != -1)
@@ -87,7 +87,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
                 }
 
                 // Get the independent variable; should be only one..
-                IDataVariable depVar = materialPropertyData.GetVariableByType("Temperature");
+                IDataVariable indepVar = materialPropertyData.GetVariableByType("Temperature");
 
                 // For every constant set..
                 for (int icset = 0; icset < numConstSets; icset++)
@@ -97,7 +97,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
                     // There must be only one independent variable left
                     ISortedVariableTable rSet = table.UniqueSet.Get(icset);
 
-                    if (depVar != null)
+                    if (indepVar != null)
                     {
                         IDatum temp = rSet.GetDatum(0, "Temperature", inputSettings.UnitSystem);
                         if (temp != null)
@@ -107,7 +107,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
                             // specified. If there's just one dataset and it has zero-temperature then we
                             // don't need to explicitly write out the TBTEMP command. Otherwise we want to be
                             // explicit.
-                            if (numConstSets > 1 || (numConstSets == 1 && !Melmedex.Math.Compare.EqualRelative(7.888609052210118e-31, dTempVal)))
+                            if (numConstSets > 1 || (numConstSets == 1 && !Melmedex.Math.Compare.EqualRelative(MELMEDEXMatPropCmdsUtils.TINY_VAL, dTempVal)))
                                 command.AppendFormat(CultureInfo.InvariantCulture, "TBTEMP,{0:g}\n", dTempVal);
                         }
                     }
