@@ -207,7 +207,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX
                 Localization.MELMEDEXSolverProxyStrings.ID_Yes,
                 };
 
-                values = new uint[] { (uint)0, (uint)1 };
+                values = new uint[] { 0, 1 };
             }
             else if (propertyName == "CacheResultsInMemory")
             {

@@ -396,7 +396,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX
             else if (propertyName == "FutureAnalysis")
             {
                 strings = new string[] { MELMEDEXSolverProxyStrings.ID_SaveNone, MELMEDEXSolverProxyStrings.ID_SaveRestartFiles };
-                values = new uint[] { 0, 6 };
+                values = new uint[] { (uint)FutureIntent.SaveNone, (uint)FutureIntent.SaveRestartFiles };
             }
             else if (propertyName == "BetaDampingDefinedBy")
             {

@@ -30,7 +30,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX
             maxNodesToFind = 6;
             limitSearchToRange = false;
             rangeMinimum = 0.0;
-            rangeMaximum = 1.0 * (double)(1e8);
+            rangeMaximum = 1e8;
             solverType = SolverType.ProgramControlled;
             calculateStress = false;
             calculateStrain = false;
@@ -190,22 +190,19 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX
                 || propertyName == "DeleteUnneededFiles")
             {
                 strings = new string[] { MELMEDEXSolverProxyStrings.ID_No, MELMEDEXSolverProxyStrings.ID_Yes };
-                uint[] tmp = {(uint)0, (uint)1};
-                values = tmp;
+                values = new uint[] { 0, 1 };
             }
             else if (propertyName == "FutureAnalysis")
             {                
                 strings = new string[] { MELMEDEXSolverProxyStrings.ID_None, 
                                          MELMEDEXSolverProxyStrings.ID_SaveFilesForPSDAnalysis, 
                                          MELMEDEXSolverProxyStrings.ID_SaveRestartFiles };
-                uint[] tmp = {(uint)0, (uint)1, (uint)6};
-                values = tmp;
+                values = new uint[] { (uint)FutureIntent.SaveNone, (uint)FutureIntent.SaveFilesForPSDAnalysis, (uint)FutureIntent.SaveRestartFiles };
             }
             else if (propertyName == "SolverTypeSetting")
             {
                 strings = new string[] { MELMEDEXSolverProxyStrings.ID_ProgramControlled, MELMEDEXSolverProxyStrings.ID_Direct, MELMEDEXSolverProxyStrings.ID_Iterative };
-                uint[] tmp = { (uint)0, (uint)1, (uint)2 };
-                values = tmp;
+                values = new uint[] { 0, 1, 2 };
             }
         }
 

@@ -264,7 +264,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX
             {
                 strings = new string[] { Localization.MELMEDEXSolverProxyStrings.ID_SaveNone,
                                          Localization.MELMEDEXSolverProxyStrings.ID_SaveRestartFiles };
-                values = new uint[] { 0, 6 };
+                values = new uint[] { (uint)FutureIntent.SaveNone, (uint)FutureIntent.SaveRestartFiles };
             }
             else if (propertyName == "SolverTypeSetting")
             {

@@ -272,9 +272,9 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX
       }
       else if (propertyName.Equals("LargeDeflection")) 
       {
-        bool STR16_1 = false;
+        bool alwaysShowLargeDeflection = false;
 
-        if (STR16_1)
+        if (alwaysShowLargeDeflection)
         {
           return true;
         }
@@ -814,7 +814,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX
       {
         strings = new string[] { MELMEDEXSolverProxyStrings.ID_None, MELMEDEXSolverProxyStrings.ID_PrestressedAnalysis };
         values = new uint[2];
-        values[0] = 0; values[1] = 5;
+        values[0] = (uint)FutureIntent.SaveNone; values[1] = (uint)FutureIntent.SaveFilesForPrestressedAnalysis;
       } 
     }
 

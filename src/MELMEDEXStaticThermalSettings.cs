@@ -548,8 +548,8 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX
 			{
 				strings = new string[] { MELMEDEXSolverProxyStrings.ID_SaveNone, MELMEDEXSolverProxyStrings.ID_SaveRestartFiles };
 				values = new uint[2];
-				values[0] = 0;
-				values[1] = 6;
+				values[0] = (uint)FutureIntent.SaveNone;
+				values[1] = (uint)FutureIntent.SaveRestartFiles;
 			}
 			else if (propertyName == "AutoTimeStepping")
 			{

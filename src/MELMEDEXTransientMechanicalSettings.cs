@@ -758,7 +758,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX
             {
                 strings = new string[] { MELMEDEXSolverProxyStrings.ID_SaveNone,
                                          MELMEDEXSolverProxyStrings.ID_SaveRestartFiles};
-                values = new uint[] { 0, 6 };
+                values = new uint[] { (uint)FutureIntent.SaveNone, (uint)FutureIntent.SaveRestartFiles };
             }
             else if (propertyName == "CalculateResultsAt")
             {
