@@ -412,7 +412,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX
             {
                 strings = new String[] { MELMEDEXSolverProxyStrings.ID_SaveNone,
                                                                    MELMEDEXSolverProxyStrings.ID_SaveRestartFiles };
-                values = new uint[] { 0, 6 };
+                values = new uint[] { (uint)FutureIntent.SaveNone, (uint)FutureIntent.SaveRestartFiles };
             }
             else if (t == typeof(SolverType))
             {

@@ -285,12 +285,12 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX
                 if (autoTimeStepping != ProgramControlType.ProgramControlled)
                     return PropertyItemStyles.None;
                 else
-                    return (PropertyItemStyles) 0x100080;
+                    return PropertyItemStyles.STYLE_NORMAL | PropertyItemStyles.STYLE_READONLY;
             }
             
             if (propertyName == "CurrentStepNumber" || propertyName == "StepEndTime")
             {
-                return (PropertyItemStyles) 0x100080;
+                return PropertyItemStyles.STYLE_NORMAL | PropertyItemStyles.STYLE_READONLY;
             }
             
             if (propertyName == "SolverTypeSetting" || propertyName == "CalculateResultsAt" ||
@@ -300,12 +300,12 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX
                 propertyName == "TimeIntegration" || propertyName == "NonlinearFormulation" ||
                 propertyName == "AutoTimeStepping" || propertyName == "DefinedBy")
             {
-                return (PropertyItemStyles) 0x200000;
+                return PropertyItemStyles.LISTSTANDARD_MANDATORY;
             }
             
             if (propertyName == "CalculateThermalFlux")
             {
-                return (PropertyItemStyles) 0x200000;
+                return PropertyItemStyles.LISTSTANDARD_MANDATORY;
             }
             
             if (propertyName == "SolverFilesDirectory")
@@ -316,11 +316,11 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX
                 if (futureAnalysis != FutureIntent.SaveNone)
                     return PropertyItemStyles.None;
                 else
-                    return (PropertyItemStyles) 0x200000;
+                    return PropertyItemStyles.LISTSTANDARD_MANDATORY;
                 
             }
 
-            return (PropertyItemStyles) 0x100000;
+            return PropertyItemStyles.EDITCONTROL_NORMAL;
         }
 
         /// <summary>
