@@ -1139,10 +1139,10 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
     {
       // GET THE UNIQUE TEMPERATURE SORTED ROW SET
       ISortedVariableTable temp = this.materialPropertyData.GetSortedRowSet("Temperature");
-      int temperatureSet = temp.UniqueSet.Count;
+      int temperatureCount = temp.UniqueSet.Count;
 
       // no temp then skip
-      if (temperatureSet <= 0)
+      if (temperatureCount <= 0)
       {
         return;
       }
@@ -1168,7 +1168,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
         }
       }
 
-      if (temperatureSet == 1)
+      if (temperatureCount == 1)
       {
         IDatum referenceTemperature = firstTemperatureSet.GetDatum(0, "Temperature", this.inputSettings.UnitSystem);
         if (MELMEDEXMatPropCmdsUtils.IsUndefinedValue(referenceTemperature.Value))
@@ -1179,17 +1179,17 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
         else
         {
           // TB,HYPERV,...
-          this.CreateTB(temperatureSet, NPTS, command);
+          this.CreateTB(temperatureCount, NPTS, command);
         }
       }
       else
       {
         // For Temperature Dependent Data -- punch out regardless of the tempSub2.Count
-        this.CreateTB(temperatureSet, NPTS, command);
+        this.CreateTB(temperatureCount, NPTS, command);
       }
 
       // WRITE THE COMMANDS
-      for (int temperatureIndex = 0; temperatureIndex < temperatureSet; temperatureIndex++)
+      for (int temperatureIndex = 0; temperatureIndex < temperatureCount; temperatureIndex++)
       {
         // AUX STACK WITH VALUES OF SINGLE TEMPERATURE AND UNIQUE SET OF VARIABLES
         // WHICH CAN BE ONLY INDEX i
