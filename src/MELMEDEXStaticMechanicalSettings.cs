@@ -167,6 +167,8 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX
          {
             calculateStress = true;
          }
+         // Force refresh of property sheet: Calculate Stress and its style follow the future analysis
+         OnSettingValueChanged(true);
       }
       else
       {

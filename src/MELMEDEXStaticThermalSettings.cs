@@ -365,9 +365,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX
 				return (PropertyItemStyles.STYLE_NORMAL | PropertyItemStyles.STYLE_READONLY);
 			}
 			else if (propertyName == "CurrentStepNumber"
-				|| propertyName == "StepEndTime"
-				|| propertyName == "HeatConvergenceTolerance"
-				|| propertyName == "TemperatureConvergenceTolerance")
+				|| propertyName == "StepEndTime")
 			{
 				return (PropertyItemStyles.STYLE_NORMAL | PropertyItemStyles.STYLE_READONLY);
 			}
@@ -843,7 +841,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX
 			}
 		}
 
-        [Spec(Exposure = ExposureLevel.Public, Label = "ID_FluxConvergence", Group = "ID_RadiosityControls")] 
+        [Spec(Exposure = ExposureLevel.Public, Label = "ID_SolverTolerance", Group = "ID_RadiosityControls")] 
 		public double SolverTolerance
 		{
 			get { return solverTolerance; }
@@ -856,7 +854,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX
 			}
 		}
 
-        [Spec(Exposure = ExposureLevel.Public, Label = "ID_FluxConvergence", Group = "ID_RadiosityControls")] 
+        [Spec(Exposure = ExposureLevel.Public, Label = "ID_OverRelaxation", Group = "ID_RadiosityControls")] 
 		public double OverRelaxation
 		{
 			get { return overRelaxation; }
@@ -869,7 +867,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX
 			}
 		}
 
-        [Spec(Exposure = ExposureLevel.Public, Label = "ID_FluxConvergence", Group = "ID_RadiosityControls")] 
+        [Spec(Exposure = ExposureLevel.Public, Label = "ID_HemicubeResolution", Group = "ID_RadiosityControls")] 
 		public int HemicubeResolution
         {
 			get { return hemicubeResolution; }

@@ -76,7 +76,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX
         private double[] initialTimeSteps = new double[1];
         private double[] minimumTimeSteps = new double[1];
         private double[] maximumTimeSteps = new double[1];
-        private bool[] carryOverTimeSteps = new bool[] { true };
+        private bool[] carryOverTimeSteps = new bool[] { false };
         # endregion
 
         # region <Constructors>

@@ -1,3 +1,5 @@
+using System.Reflection;
+using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Units;
 using Melmedex.SolverManager.ServerLib;
 using Xunit;
@@ -98,6 +100,10 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Tests
             Assert.Equal(2, steps.Current);
             settings.StepEndTime = 2.25;
             Assert.Equal(2.25, steps.EndTime(2));
+
+            // back on step one, its carry-over is still the Off it started with
+            steps.Current = 1;
+            Assert.Equal(OffOn.Off, settings.CarryOverTimeStep);
         }
 
         [Fact]
@@ -110,6 +116,12 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Tests
 
             Assert.True(settings.AllowDisplay("ForceConvergenceTolerance"));
             Assert.Equal("MELMEDEX Calculated", settings.GetDisplayString("ForceConvergenceValue"));
+
+            // a future analysis turns stress on and restyles it: the host is told to refresh the grid
+            object change = null;
+            settings.SettingValueChanged += (sender, what) => change = what;
+            settings.FutureAnalysis = FutureIntent.SaveFilesForPrestressedAnalysis;
+            Assert.Equal(true, change);
         }
 
         [Fact]
@@ -121,7 +133,14 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Tests
             settings.HeatConvergence = ProgramControlType3.On;
 
             Assert.True(settings.AllowDisplay("HeatConvergenceTolerance"));
-            Assert.Equal(PropertyItemStyles.STYLE_NORMAL | PropertyItemStyles.STYLE_READONLY, settings.GetType("HeatConvergenceTolerance"));
+            Assert.Equal(PropertyItemStyles.EDITCONTROL_NORMAL, settings.GetType("HeatConvergenceTolerance"));
+            Assert.Equal(PropertyItemStyles.EDITCONTROL_NORMAL, settings.GetType("TemperatureConvergenceTolerance"));
+
+            // each radiosity control is shown under its own label
+            foreach (string name in new[] { "SolverTolerance", "OverRelaxation", "HemicubeResolution" })
+            {
+                Assert.Equal("ID_" + name, typeof(MELMEDEXStaticThermalSettings).GetProperty(name).GetCustomAttribute<SpecAttribute>().Label);
+            }
 
             settings.AutoTimeStepping = ProgramControlType.On;
             settings.DefinedBy = AutoTimeSteppingDefinedBy.Time;
