@@ -202,6 +202,12 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Tests
                 id: 2, analysisType: ATHarmonic, physicsType: ATAcoustic));
             Assert.Equal("TB,AFDM,2, , ,MAT\nTBFIELD,FREQ,10.5\nTBDATA,1,1.25, , , , , \nTBDATA,7, \n" +
                          "TBFIELD,FREQ,100.5\nTBDATA,1,1.5, , , , , \nTBDATA,7, \n", commands);
+
+            // in a modal acoustic analysis, at the frequency's default; one that is no number counts as none (the upper end)
+            frequency = Var("Frequency", "Hz", "Frequency", false, "10,100", "{\"Field Variable\":\"Frequency\",\"Default Data\":\"n/a\"}");
+            commands = Commands(Material(Simple("Density", null, null, frequency, Dep("Density", "kg m^-3", "Density", "1000,2000"))),
+                analysisType: ATModal, physicsType: ATAcoustic);
+            Assert.Equal("MP,DENS,1,2000\n", commands);
         }
 
         [Fact]

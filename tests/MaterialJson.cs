@@ -50,7 +50,7 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Tests
         }
 
         // The plug-in's AnalysisType and PhysicsType flags (internal there) that the tests hand in.
-        public const int ATStress = 0x1, ATHarmonic = 0x10, ATEmag = 0x20;
+        public const int ATStress = 0x1, ATModal = 0x2, ATHarmonic = 0x10, ATEmag = 0x20;
         public const int ATMechanical = 0x1, ATElectromagnetic = 0x8, ATAcoustic = 0x40;
 
         // The settings array: id, unit system, nonlinear, thermal strain, polarization +X, body temperature, FE modeler,

@@ -57,6 +57,12 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Tests
                 Dep("Density", "kg m^-3", "Density", "1000.5,900,2000,1800")));
             Assert.StartsWith("MPTEMP,,,,,,,,\nMPTEMP,1,20.5\nMPTEMP,2,100.5\nMPDATA,DENS,1,1,1500.25,1350\n",
                 UnderCommaCulture(() => Commands(fractional)));
+
+            // a default that is no number counts as none: the frequency's upper end, not zero
+            IMaterial noNumber = Material(Simple("Density", null, null,
+                Var("Frequency", "Hz", "Frequency", false, "10,100", "{\"Field Variable\":\"Frequency\",\"Default Data\":\"n/a\"}"),
+                Dep("Density", "kg m^-3", "Density", "1000,2000")));
+            Assert.Equal("MP,DENS,1,2000\n", Commands(noNumber));
         }
 
         [Fact]

@@ -398,9 +398,10 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
             IQualifier qualifier = fieldVariable.GetQualifierByName("Default Data");
 
             double fieldData = double.MaxValue;
-            if (qualifier != null && double.TryParse(qualifier.Qualification, out fieldData))
+            double parsedData;
+            if (qualifier != null && double.TryParse(qualifier.Qualification, out parsedData))
             {
-                fieldData = UnitsManager.ConvertToUnitSystem(fieldData, fieldVariable.Unit, settings.UnitSystem, fieldVariable.QuantityType);
+                fieldData = UnitsManager.ConvertToUnitSystem(parsedData, fieldVariable.Unit, settings.UnitSystem, fieldVariable.QuantityType);
             }
             return fieldData;
         }

@@ -1759,8 +1759,9 @@ namespace Melmedex.SolverManager.Proxies.MELMEDEX.Materials
             IQualifier defaultQualifier = fieldVariable.GetQualifierByName("Default Data");
 
             double defaultValue = double.MaxValue;
-            if (defaultQualifier != null && double.TryParse(defaultQualifier.Qualification, out defaultValue))
-                defaultValue = UnitsManager.ConvertToUnitSystem(defaultValue, fieldVariable.Unit, settings.UnitSystem, fieldVariable.QuantityType);
+            double parsedValue;
+            if (defaultQualifier != null && double.TryParse(defaultQualifier.Qualification, out parsedValue))
+                defaultValue = UnitsManager.ConvertToUnitSystem(parsedValue, fieldVariable.Unit, settings.UnitSystem, fieldVariable.QuantityType);
             return defaultValue;
         }
 
